@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Base type for objects placed on blocks that can be activated, deactivated, consumed and
+/// destroyed.
+/// </summary>
+public abstract class BaseInteractiveObject : MonoBehaviour, IInteractiveObject {
+    public abstract InteractiveObjectType Type { get; protected set; }
+    public abstract void Activate();
+    public abstract void Deactivate();
+    public abstract void Consume();
+    public abstract void Destroy();
+}
