@@ -30,7 +30,7 @@ public class ConstData : MonoBehaviour {
     /// <summary>
     /// Skins priced in these short codes show a collectable counter instead of a buy button.
     /// </summary>
-    public static List<string> ADDITIONAL_CURRENCIES = new List<string> {
+    public static string[] ADDITIONAL_CURRENCIES = new string[] {
         "_CUR_SKIN_16"
     };
     

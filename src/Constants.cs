@@ -1,13 +1,13 @@
 using UnityEngine;
 
-public enum E_Ambient{
+public enum Sfx_MainMusic{
 	/// <summary>
-	/// No member has value 0, so default(E_Ambient) matches none.
+	/// No member has value 0, so default(Sfx_MainMusic) matches none.
 	/// </summary>
-	GameMusic = 1, 
+	Menu = 1, 
 }
 
-public enum E_SFX_Single{
+public enum Sfx_Single{
 	Tap = 0,
 	Shoot = 1,
 	Aplause = 2,
@@ -34,9 +34,11 @@ public enum E_SFX_Single{
 	TutorialStepDone = 20,
 	RunLoop = 21,
     TapOnEnter = 22,
+	StartGame = 23,
+	SmallExplosion = 24,
 }
 
-public enum E_SFX_Seqence{
+public enum Sfx_Sequence{
 	carHorn = 0,
 }
 
@@ -53,6 +55,136 @@ public enum EnviroThemeType{
 	/// </summary>
 	Jetpack = 5,
 	OnKilled = 6
+}
+
+public enum ThemeScene{
+	/// <summary>
+	/// The value is the theme scene's build index.
+	/// </summary>
+	Night = 3,
+}
+
+public enum UIGamePlayPanel{
+	MainMenu,
+	InGame,
+	Pause,
+	Empty,
+	ResultScreen,
+	Zombies,
+}
+
+public enum PopupType{
+	Error,
+	SetName,
+	Update,
+	DailyBonus,
+	MysteryBox,
+	FacebookConnect,
+	RateUs,
+	Revive,
+	Msg_NewHighscore,
+}
+
+public enum ErrorCode{
+	E01 = 1,
+	E02 = 2,
+	E03 = 3,
+	E04 = 4,
+	E05 = 5,
+	E06 = 6,
+	E07 = 7,
+	E08 = 8,
+	E09 = 9,
+	E10 = 10,
+	E11 = 11,
+	E12 = 12,
+	E13 = 13,
+	E14 = 14,
+	E16 = 16,
+}
+
+/// <summary>
+/// The names are the server's bonus IDs (sent as text).
+/// </summary>
+public enum BonusCode{
+	VIDEO_GEM,
+	FB_LIKE,
+}
+
+public enum MissionType{
+	SpendCoins,
+}
+
+public enum PowerupType{
+	Jet,
+	StartBoost,
+	SpeedBoost,
+}
+
+public enum ShakeType{
+	GetHit,
+}
+
+public enum InteractiveObjectType{
+	Coin,
+	Obstacle,
+	EnviroObject,
+}
+
+public enum CollectableItemType{
+}
+
+public enum InteractiveBlockType{
+	Nothing,
+	ObstaclesEasy,
+	ObstacleMedium,
+	ObstacleHard,
+	Coins,
+	Powerup,
+	JetPack,
+	Tutorial,
+	UniqueItem,
+}
+
+public enum PlaceHolderType{
+	Coin,
+	Collectable_Item,
+	UniqueItem,
+	Pattern_1x1,
+	Rocket,
+	Pattern_1x2,
+	Pattern_1x2_Dynamic,
+}
+
+public enum EnviroWorldType{
+	Town,
+	Village,
+}
+
+public enum QualityProfile{
+	High,
+	Medium,
+	Low,
+}
+
+public enum AchievementType{
+	Ach_PlayWithFriends,
+	Ach_PlayWithFriends_B,
+}
+
+public enum SkinAbility{
+	/// <summary>
+	/// The default, so a skin without an ability adds no multiplier.
+	/// </summary>
+	None,
+	scoreX2Miltipler,
+}
+
+public enum SkinStatus{
+	CanBePurchased,
+	CanBeSelected,
+	Selected,
+	NoActionAvailable,
 }
 
 public enum AdsProvider

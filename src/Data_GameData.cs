@@ -18,6 +18,7 @@ public class GameData : MSingleton<GameData> {
     public CurrencyManager currencies;
     public List<IconData> icons = new List<IconData>();
     public List<Sprite> flags = new List<Sprite>();
+    public List<TipData> gameTips = new List<TipData>();
 
     public List<ProfilePictureData> _profilePictures = new List<ProfilePictureData>();
     public List<MysteryBoxReward> availableRewards = new List<MysteryBoxReward>();

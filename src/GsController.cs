@@ -788,6 +788,7 @@ public class GsController : MSingleton<GsController>
 			int tokens = response.ScriptData.GetInt("TOKENS").GetValueOrDefault(0);
 			int coins = response.ScriptData.GetInt("COINS").GetValueOrDefault(0);
 			MSingleton<GameData>.Instance.currencies.SetBaseCurrencies(tokens, coins);
+			if (callback != null) callback(true);
 		});
 	}
 

@@ -27,7 +27,7 @@ public class InteractiveManager : MonoBehaviour,IProgressionObject
 
     public Vector2 intervalRange;
 
-    [NonSerialized] public List<ProgressionSet> gameProgression = new List<ProgressionSet>();
+    public List<ProgressionSet> gameProgression = new List<ProgressionSet>();
     private int _currentProgressionLvl;
     public ProgressionSet currentBalance;
     public List<PladeHolderData> placeHolderData = new List<PladeHolderData>();

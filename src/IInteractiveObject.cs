@@ -1,0 +1,8 @@
+public interface IInteractiveObject
+{
+    InteractiveObjectType Type { get; }
+    void Activate();
+    void Deactivate();
+    void Consume();
+    void Destroy();
+}

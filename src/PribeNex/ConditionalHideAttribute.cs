@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace PribeNex
+{
+    /// <summary>
+    /// Inspector only: hides the field unless the named bool field is set.
+    /// </summary>
+    public class ConditionalHideAttribute : PropertyAttribute
+    {
+        public string ConditionalSourceField;
+
+        public ConditionalHideAttribute(string conditionalSourceField)
+        {
+            ConditionalSourceField = conditionalSourceField;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the graphics quality profile; changing it raises OnQualityProfileChanged.
+/// </summary>
+public class QualityManager : MSingleton<QualityManager>
+{
+    [SerializeField]
+    private QualityProfile _curerentQualityProfile = QualityProfile.High;
+
+    public QualityProfile curerentQualityProfile
+    {
+        get { return _curerentQualityProfile; }
+        set
+        {
+            _curerentQualityProfile = value;
+            GlobalMessenger.OnQualityProfileChanged();
+        }
+    }
+}

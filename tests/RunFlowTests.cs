@@ -1,0 +1,216 @@
+// Jobs 2 and 3 (issue 3): main menu and run flow through GamePlayManager, UI_GamePlayManager and the popups,
+// and the rules they rest on.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using ChartboostSDK;
+using GameSparks.Core;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+public class RunFlowTests
+{
+    static UIGamePlayPanel Panel() { return Game.Find<UI_GamePlayManager>().currentPanel.Type; }
+
+    static Vector3 Player() { return Fasade.Instance.playerController.transform.position; }
+
+    static void KillAnimationDone() { EngineHost.Find("PlayerContainer").SendMessage("OnKilledAnimationDone"); EngineHost.Frame(); }
+
+    static void RunIntoObstacle()
+    {
+        for (int f = 0; Panel() == UIGamePlayPanel.InGame && f < 3600; f++) EngineHost.Frame();
+        Assert.Equal(UIGamePlayPanel.Empty, Panel());
+        KillAnimationDone();
+    }
+
+    static void Kill() { Fasade.Instance.gamePlayManager.OnPlayerKilled(0); KillAnimationDone(); }
+
+    static void PlayAndCancel() { Game.Click("Play"); Game.Click("Pause"); Game.Click("Cancel"); }
+
+    [Fact]
+    public void Run_PausesResumes_AndCancelsToTheMainMenu()
+    {
+        Game.Boot();
+        Game.Click("Play");
+        Assert.Equal(UIGamePlayPanel.InGame, Panel());
+        EngineHost.Advance(0.5f);
+        var z = Player().z;
+        Assert.True(z > 5);
+
+        Game.Click("Pause");
+        EngineHost.Advance(1f);
+        Assert.Equal(UIGamePlayPanel.Pause, Panel());
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(z, Player().z);
+
+        Game.Click("Resume");
+        EngineHost.Advance(0.5f);
+        Assert.Equal(UIGamePlayPanel.InGame, Panel());
+        Assert.True(Player().z > z);
+
+        Game.Click("PauseArea");
+        Assert.Equal(UIGamePlayPanel.Pause, Panel());
+        Game.Click("Cancel");
+        Assert.Equal(UIGamePlayPanel.MainMenu, Panel());
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(Vector3.zero, Player());
+        Game.NoExceptions();
+    }
+
+    [Fact]
+    public void Death_RevivePaysTokens_RunGoesOn_AndTheNextReviveCostsDouble()
+    {
+        Game.Boot();
+        Game.Click("Play");
+        RunIntoObstacle();
+        Assert.Contains("popup: Revive | priceLabel: 1 | revivesLabel: Revives used: 0", Game.Screen());
+
+        Game.Click("Revive");
+        var sent = GS.SentRequests.Last();
+        Assert.Equal("CONSUME_CURRENCIES", sent.GetString("eventKey"));
+        Assert.Equal(1, sent.GetInt("_TOKENS"));
+        Assert.Equal(24, MSingleton<GameData>.Instance.currencies.Tokens);
+        Assert.DoesNotContain("popup: Revive", Game.Screen());
+        Assert.Equal(UIGamePlayPanel.InGame, Panel());
+        var z = Player().z;
+        EngineHost.Advance(0.5f);
+        Assert.True(Player().z > z);
+
+        RunIntoObstacle();
+        Assert.Contains("popup: Revive | priceLabel: 2 | revivesLabel: Revives used: 1", Game.Screen());
+        Game.NoExceptions();
+    }
+
+    [Fact]
+    public void Revive_WithoutTokens_ShowsATooltip_AndKeepsThePopup()
+    {
+        Game.Boot();
+        MSingleton<GameData>.Instance.currencies.SetBaseCurrencies(0, 3500);
+        Game.Click("Play");
+        Kill();
+        var sent = GS.SentRequests.Count;
+
+        Game.Click("Revive");
+
+        Assert.Contains("popup: Revive", Game.Screen());
+        Assert.Contains("tooltip: " + Language.Get("__NO_MONEY_GEM"), Game.Screen());
+        Assert.Equal(sent, GS.SentRequests.Count);
+        Assert.Equal(UIGamePlayPanel.Empty, Panel());
+    }
+
+    [Fact]
+    public void Death_Cancel_OneMysteryBox_ResultScreen_BackToMainMenu()
+    {
+        Game.Boot();
+        Game.Click("Play");
+        Kill();
+        Game.Click("ReviveCancel");
+        Assert.Contains("popup: MysteryBox", Game.Screen());
+
+        Game.Click("MysteryOpen");
+        Assert.Equal("_CONSUME_MYSTERYBOX", GS.SentRequests.Last().GetString("eventKey"));
+        Assert.Matches("rewardLabel: .+ x[0-9]+", Game.Screen());
+        Game.Click("MysteryClose");
+
+        Assert.DoesNotContain("popup: MysteryBox", Game.Screen());
+        Assert.Equal(UIGamePlayPanel.ResultScreen, Panel());
+        Game.Click("ResultBack");
+        Assert.Equal(UIGamePlayPanel.MainMenu, Panel());
+        Game.NoExceptions();
+    }
+
+    [Fact]
+    public void MainMenuVisits_NoAdOnTheFirst_FacebookPromptOnceAfterARun_InterstitialWhenOneIsLoaded()
+    {
+        var server = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameSparks/server-data.json")));
+        server["AccountDetailsRequest"]["currencies"]["_CUR_SKIN_16"] = 0;   // no unique skin unlock to take over a visit
+        Game.Boot(server.ToJsonString(), 0f);
+        Advertisement.TestMakeReady("video");
+        EngineHost.Advance(6f);
+        Assert.Contains("panel: MainMenu", Game.Screen());
+        Assert.Empty(Advertisement.Shown);
+
+        PlayAndCancel();
+        Assert.Equal(new[] { "video" }, Advertisement.Shown);
+        Assert.Contains("popup: FacebookConnect", Game.Screen());
+        Game.Click("FacebookClose");
+
+        Chartboost.TestLoadInterstitial(CBLocation.Default);
+        PlayAndCancel();
+        Assert.Equal(1, Chartboost.InterstitialsShown);
+
+        PlayAndCancel();
+        Assert.Equal(1, Chartboost.InterstitialsShown);
+        Assert.Single(Advertisement.Shown);
+        Assert.DoesNotContain("popup: FacebookConnect", Game.Screen());
+        Assert.Equal(UIGamePlayPanel.MainMenu, Panel());
+        Game.NoExceptions();
+    }
+
+    [Fact]
+    public void SpeedBoostTheme_LocksOutJet_UntilItEnds_OrTheMainScreen()
+    {
+        Game.Boot();
+        var theme = Game.Find<EnviroThemeController>();
+        Game.Click("Play");
+        Assert.Equal(EnviroThemeType.InGame, theme.currentTheme);
+
+        theme.SetPowerupTheme(PowerupType.SpeedBoost, true);
+        theme.SetPowerupTheme(PowerupType.Jet, true);
+        Assert.Equal(EnviroThemeType.SpeedBoost, theme.currentTheme);
+        theme.SetPowerupTheme(PowerupType.SpeedBoost, false);
+        Assert.Equal(EnviroThemeType.InGame, theme.currentTheme);
+        theme.SetPowerupTheme(PowerupType.Jet, true);
+        Assert.Equal(EnviroThemeType.Jetpack, theme.currentTheme);
+
+        theme.SetPowerupTheme(PowerupType.SpeedBoost, true);
+        Game.Click("Pause");
+        Game.Click("Cancel");
+        Assert.Equal(EnviroThemeType.InitGame, theme.currentTheme);
+        theme.SetPowerupTheme(PowerupType.Jet, true);
+        Assert.Equal(EnviroThemeType.Jetpack, theme.currentTheme);
+    }
+
+    [Fact]
+    public void Progression_RisesFromZeroToOne_AndHoldsWhileDead()
+    {
+        Game.Boot();
+        EngineHost.SetRemoteSetting("PROGRESSION_TIME_MIN", 2);
+        EngineHost.SetRemoteSetting("PROGRESSION_TIME_MAX", 2);
+        EngineHost.UpdateRemoteSettings();
+        var bar = EngineHost.Find("progressBar").GetComponent<UnityEngine.UI.Image>();
+        Game.Click("Play");
+        EngineHost.Advance(1f);
+        Assert.InRange(bar.fillAmount, 0.45f, 0.55f);
+
+        Kill();
+        var held = bar.fillAmount;
+        EngineHost.Advance(1.5f);
+        Assert.Equal(held, bar.fillAmount);
+
+        Game.Click("Revive");
+        EngineHost.Advance(1.5f);
+        Assert.Equal(1f, bar.fillAmount);
+        Assert.Equal("End", Fasade.Instance.interactiveManager.currentBalance.name);
+    }
+
+    [Fact]
+    public void Swipes_MoveThePlayerALane_OnlyDuringARun_AndStayWithinTheFiveLanes()
+    {
+        Game.Boot();
+        EngineHost.Swipe(-300, 0);
+        EngineHost.Frames(10);
+        Game.Click("Play");
+        EngineHost.Advance(0.5f);
+        Assert.Equal(0f, Player().x);
+
+        for (int i = 0; i < 3; i++) { EngineHost.Swipe(-300, 0); EngineHost.Frames(5); }
+        EngineHost.Advance(0.5f);
+        Assert.Equal(-5f, Player().x);
+        for (int i = 0; i < 5; i++) { EngineHost.Swipe(300, 0); EngineHost.Frames(5); }
+        EngineHost.Advance(0.5f);
+        Assert.Equal(5f, Player().x);
+    }
+}
