@@ -134,7 +134,7 @@ public static class Scenes
         sound.sfxSource = Obj("Sfx", sound).AddComponent<AudioSource>();
         sound.musicSource = Obj("Music", sound).AddComponent<AudioSource>();
         sound.singleSfx = Enum.GetValues(typeof(Sfx_Single)).Cast<Sfx_Single>().Select(o => new SingleSfxClip { type = o, clip = AudioClip.Make(o.ToString()) }).ToList();
-        sound.mainMusic = new List<MainMusicClip> { new MainMusicClip { type = Sfx_MainMusic.Menu, clip = AudioClip.Make("MenuMusic", 60) } };
+        sound.mainMusic = new List<MainMusicClip> { new MainMusicClip { type = Sfx_MainMusic.Menu, clip = AudioClip.Make("MenuMusic") } };
         sound.sequences = new List<SfxSequence> { new SfxSequence { type = Sfx_Sequence.carHorn, clips = { AudioClip.Make("CarHorn") } } };
         sound.randomSfx = new List<RandomSfxClips> { new RandomSfxClips { type = E_SfxRandomType.PopupShowHide, clips = { AudioClip.Make("Slide1"), AudioClip.Make("Slide2") } } };
         sound.coinSequence.clips.AddRange(new[] { AudioClip.Make("Coin1"), AudioClip.Make("Coin2"), AudioClip.Make("Coin3") });

@@ -16,6 +16,11 @@ public class BasePopup : MonoBehaviour
         _popupManager = popupManager;
     }
 
+    public void OnButtonClose()
+    {
+        HidePopup(null);
+    }
+
     /// <summary>
     /// Closes the popup, then runs onHided (null allowed).
     /// </summary>

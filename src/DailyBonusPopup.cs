@@ -15,17 +15,8 @@ public class DailyBonusPopup : BasePopup
         titleLabel.text = Language.Get("__DAILY_BONUS_TITLE");
         multiplierLabel.text = "x" + MSingleton<GameData>.Instance.DailyBonusMultipler.Value;
     }
-
-    public void OnButtonClose()
-    {
-        HidePopup(null);
-    }
 }
 
 public class DailyBonusPopupData
 {
-    public DailyBonusPopupData()
-    {
-
-    }
 }

@@ -14,11 +14,6 @@ public class ErrorPopup : BasePopup
         var data = initData as ErrorPopupData;
         messageLabel.text = Language.Get(data.errorCode.ToString());
     }
-
-    public void OnButtonClose()
-    {
-        HidePopup(null);
-    }
 }
 
 public class ErrorPopupData

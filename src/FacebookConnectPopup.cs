@@ -22,11 +22,6 @@ public class FacebookConnectPopup : BasePopup
     {
         MSingleton<FBProxy>.Instance.LogIn(success => HidePopup(() => _data.onConnected(success)));
     }
-
-    public void OnButtonClose()
-    {
-        HidePopup(null);
-    }
 }
 
 public class FacebookConnectPopupData

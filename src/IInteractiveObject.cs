@@ -1,8 +1,5 @@
 public interface IInteractiveObject
 {
     InteractiveObjectType Type { get; }
-    void Activate();
-    void Deactivate();
     void Consume();
-    void Destroy();
 }

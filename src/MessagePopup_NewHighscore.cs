@@ -16,11 +16,6 @@ public class MessagePopup_NewHighscore : BasePopup
         rankLabel.text = string.Format(Language.Get("__NEW_RANK"), data.rank);
         addedPointsLabel.text = string.Format(Language.Get("__RANK_UP"), data.addedPoints);
     }
-
-    public void OnButtonClose()
-    {
-        HidePopup(null);
-    }
 }
 
 public class MessagePopup_NewHighscoreData

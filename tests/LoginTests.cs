@@ -36,6 +36,23 @@ public class LoginTests
     }
 
     [Fact]
+    public void FacebookSession_LogsInThroughFacebook_AsASocialPlayer_WithItsName()
+    {
+        Game.Boot(null, 0f);
+        Facebook.Unity.FB.TestLogIn("fb-token", "Ola");
+        EngineHost.Advance(6f);
+
+        var sent = GS.SentRequests;
+        Assert.DoesNotContain(".DeviceAuthenticationRequest", Sent());
+        Assert.Equal("fb-token", sent.Single(o => o.GetString("@class") == ".FacebookConnectRequest").GetString("accessToken"));
+        Assert.Equal("Ola", sent.Single(o => o.GetString("@class") == ".ChangeUserDetailsRequest").GetString("displayName"));
+        Assert.True(MSingleton<GameData>.Instance.isSocial);
+        Assert.Equal(3, MSingleton<GameData>.Instance.socialGoals.Count);
+        Assert.Contains("panel: MainMenu", Game.Screen());
+        Game.NoExceptions();
+    }
+
+    [Fact]
     public void NewAccount_StopsAtTheNamePopup_UntilANameIsConfirmed()
     {
         var server = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameSparks/server-data.json")));

@@ -150,6 +150,30 @@ public class RunFlowTests
     }
 
     [Fact]
+    public void RateUs_PastTheRunCount_PopupOnAndroid_OneNativePromptElsewhere()
+    {
+        var server = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameSparks/server-data.json")));
+        server["AccountDetailsRequest"]["currencies"]["_CUR_SKIN_16"] = 0;
+        Game.Boot(server.ToJsonString(), 0f);
+        EngineHost.SetRemoteSetting("RATE_US_POPUP_RUN_COUNT", 2);
+        EngineHost.Advance(6f);
+
+        PlayAndCancel();   // second visit: counter 2, not past 2
+        Assert.DoesNotContain("popup: RateUs", Game.Screen());
+        PlayAndCancel();
+        Assert.Contains("popup: RateUs", Game.Screen());
+        Game.Click("RateLater");
+
+        EngineHost.Platform = RuntimePlatform.IPhonePlayer;
+        PlayAndCancel();
+        Assert.Equal(1, IosRate.RequestCount);
+        Assert.Equal(-1, PlayerPrefs.GetInt("rateUsCounter", 0));
+        PlayAndCancel();
+        Assert.Equal(1, IosRate.RequestCount);
+        Game.NoExceptions();
+    }
+
+    [Fact]
     public void SpeedBoostTheme_LocksOutJet_UntilItEnds_OrTheMainScreen()
     {
         Game.Boot();

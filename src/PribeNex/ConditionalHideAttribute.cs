@@ -7,11 +7,8 @@ namespace PribeNex
     /// </summary>
     public class ConditionalHideAttribute : PropertyAttribute
     {
-        public string ConditionalSourceField;
-
         public ConditionalHideAttribute(string conditionalSourceField)
         {
-            ConditionalSourceField = conditionalSourceField;
         }
     }
 }

@@ -17,12 +17,10 @@ namespace Facebook.Unity {
 
     public interface IResult {
         string Error { get; }
-        bool Cancelled { get; }
         IDictionary<string, object> ResultDictionary { get; }
     }
 
     public interface ILoginResult : IResult {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult {
@@ -31,9 +29,7 @@ namespace Facebook.Unity {
 
     public class FacebookResult : ILoginResult, IGraphResult {
         public string Error { get; set; }
-        public bool Cancelled { get; set; }
         public IDictionary<string, object> ResultDictionary { get; set; } = new Dictionary<string, object>();
-        public AccessToken AccessToken { get; set; }
         public Texture2D Texture { get; set; }
     }
 
@@ -41,11 +37,9 @@ namespace Facebook.Unity {
         public static AccessToken CurrentAccessToken { get; internal set; }
 
         public string TokenString { get; private set; }
-        public string UserId { get; private set; }
 
-        public AccessToken(string tokenString, string userId) {
+        public AccessToken(string tokenString) {
             TokenString = tokenString;
-            UserId = userId;
         }
     }
 
@@ -58,9 +52,6 @@ namespace Facebook.Unity {
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
-        /// <summary>Number of ActivateApp calls (app-launch analytics), for tests.</summary>
-        public static int ActivateAppCount { get; private set; }
-
         public static void Init(InitDelegate onInitComplete = null) {
             IsInitialized = true;
             if (onInitComplete != null)
@@ -68,13 +59,12 @@ namespace Facebook.Unity {
         }
 
         public static void ActivateApp() {
-            ActivateAppCount++;
             Debug.Log("FB.ActivateApp");
         }
 
         /// <summary>The login dialog: succeeds only for a session already made by TestLogIn, else the user cancelled.</summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback) {
-            var result = new FacebookResult { AccessToken = AccessToken.CurrentAccessToken, Cancelled = !IsLoggedIn };
+            var result = new FacebookResult();
             if (callback != null)
                 callback(result);
         }
@@ -86,7 +76,6 @@ namespace Facebook.Unity {
             } else if (query.Contains("/picture")) {
                 result.Texture = new Texture2D(128, 128);
             } else if (query.StartsWith("/me") && IsLoggedIn) {
-                result.ResultDictionary["id"] = AccessToken.CurrentAccessToken.UserId;
                 result.ResultDictionary["name"] = userName;
             } else {
                 result.Error = "No active session";
@@ -96,17 +85,16 @@ namespace Facebook.Unity {
         }
 
         /// <summary>Test hook: the user logs in with this token and name.</summary>
-        public static void TestLogIn(string token, string name, string userId = "1000") {
-            AccessToken.CurrentAccessToken = new AccessToken(token, userId);
+        public static void TestLogIn(string token, string name) {
+            AccessToken.CurrentAccessToken = new AccessToken(token);
             userName = name;
         }
 
-        /// <summary>Test hook: not initialised, logged out, counters cleared.</summary>
+        /// <summary>Test hook: not initialised, logged out.</summary>
         public static void TestReset() {
             IsInitialized = false;
             AccessToken.CurrentAccessToken = null;
             userName = null;
-            ActivateAppCount = 0;
         }
     }
 }

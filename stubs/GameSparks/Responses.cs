@@ -14,11 +14,6 @@ namespace GameSparks.Api.Responses
 		{
 			get { return response.GetString("displayName"); }
 		}
-
-		public string UserId
-		{
-			get { return response.GetString("userId"); }
-		}
 	}
 
 	public class ChangeUserDetailsResponse : GSTypedResponse

@@ -1,5 +1,5 @@
 // Stand-in for the Lean Touch input package (not the package itself): LeanTouch reads the engine stand-in's touches
-// (or the mouse when there are none) each Update, tracks them as LeanFingers and raises OnFingerSwipe when a finger
+// each Update, tracks them as LeanFingers and raises OnFingerSwipe when a finger
 // is released after moving more than SwipeThreshold pixels.
 using System;
 using System.Collections.Generic;
@@ -17,8 +17,6 @@ namespace Lean.Touch {
     }
 
     public class LeanTouch : MonoBehaviour {
-        public const int MOUSE_FINGER_INDEX = -1;
-
         public static event Action<LeanFinger> OnFingerSwipe;
 
         public float SwipeThreshold = 50.0f;
@@ -28,15 +26,11 @@ namespace Lean.Touch {
         void Update() {
             var down = new List<LeanFinger>();
 
-            if (Input.touchCount > 0) {
-                for (int i = 0; i < Input.touchCount; i++) {
-                    var touch = Input.GetTouch(i);
-                    var finger = Track(touch.fingerId, touch.position);
-                    if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
-                        down.Add(finger);
-                }
-            } else if (Input.GetMouseButton(0)) {
-                down.Add(Track(MOUSE_FINGER_INDEX, Input.mousePosition));
+            for (int i = 0; i < Input.touchCount; i++) {
+                var touch = Input.GetTouch(i);
+                var finger = Track(touch.fingerId, touch.position);
+                if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+                    down.Add(finger);
             }
 
             // Fingers no longer down were released this frame.

@@ -20,9 +20,8 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; private set; }
-        // Host helper: a named clip of that length in seconds.
-        public static AudioClip Make(string name, float length = 1f) => new() { name = name, length = length };
+        // Host helper: a named clip.
+        public static AudioClip Make(string name) => new() { name = name };
     }
     public static class AudioListener { public static float volume { get; set; } = 1f; }
     // Plays are recorded in EngineHost.AudioPlayed, only when active and enabled.
@@ -30,12 +29,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public void Play() => Record(clip, false);
-        public void PlayOneShot(AudioClip clip) { if (clip != null) Record(clip, true); }
-        void Record(AudioClip c, bool oneShot)
-        {
-            if (isActiveAndEnabled) EngineHost.AudioPlayed.Add(new EngineHost.AudioPlay { Source = this, Clip = c, OneShot = oneShot, ListenerVolume = AudioListener.volume, Time = Time.time });
-        }
+        public void Play() => Record(clip);
+        public void PlayOneShot(AudioClip clip) { if (clip != null) Record(clip); }
+        void Record(AudioClip c) { if (isActiveAndEnabled) EngineHost.AudioPlayed.Add(new EngineHost.AudioPlay { Clip = c }); }
     }
 
     public static class RenderSettings
@@ -47,11 +43,7 @@ namespace UnityEngine
         public static Color ambientSkyColor { get; set; }
         public static Color ambientEquatorColor { get; set; }
         public static Color ambientGroundColor { get; set; }
-        internal static void Reset()
-        {
-            fogColor = ambientSkyColor = ambientEquatorColor = ambientGroundColor = Color.gray;
-            fogStartDistance = 0f; fogEndDistance = 300f; ambientMode = AmbientMode.Skybox;
-        }
+        internal static void Reset() { fogColor = Color.gray; fogStartDistance = 0f; }
     }
     public class Texture : Object { }
     public class Texture2D : Texture { public Texture2D(int width, int height) { } }

@@ -25,7 +25,6 @@ namespace UnityEngine
 
         // Active scene objects only.
         public static T FindObjectOfType<T>() where T : Object => Engine.FindObjectsOfType<T>(false).Find(o => true);
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, null, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, null, position, rotation);
@@ -114,13 +113,13 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) => Engine.LiveObjects().Find(go => go.tag == tag && go.activeInHierarchy);
     }
 
-    // position = parent position + localPosition (parent rotation and scale are not applied to positions);
+    // position = parent position + localPosition (parent rotation is not applied to positions);
     // local euler angles are kept as given.
     public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> m_Children = new();
-        [NonSerialized] internal Vector3 m_LocalPosition, m_LocalEuler, m_LocalScale = Vector3.one;
+        [NonSerialized] internal Vector3 m_LocalPosition, m_LocalEuler;
         public Transform parent { get => m_Parent; set => SetParent(value); }
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 position
@@ -129,31 +128,26 @@ namespace UnityEngine
             set => m_LocalPosition = m_Parent == null ? value : value - m_Parent.position;
         }
         public Vector3 localEulerAngles { get => Quaternion.Normalize360(m_LocalEuler); set => m_LocalEuler = value; }
-        public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
-        internal Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
         internal Quaternion rotation => m_Parent == null ? Quaternion.Euler(m_LocalEuler) : m_Parent.rotation * Quaternion.Euler(m_LocalEuler);
         internal Vector3 eulerAngles => Turned(m_Parent) ? rotation.eulerAngles : localEulerAngles;
         static bool Turned(Transform t) { for (; t != null; t = t.m_Parent) if (t.m_LocalEuler.x != 0 || t.m_LocalEuler.y != 0 || t.m_LocalEuler.z != 0) return true; return false; }
-        public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
+        public Matrix4x4 localToWorldMatrix { get { var p = position; return new() { m03 = p.x, m13 = p.y, m23 = p.z }; } }
         internal Transform root => m_Parent == null ? this : m_Parent.root;
         public void Rotate(float xAngle, float yAngle, float zAngle) => m_LocalEuler += new Vector3(xAngle, yAngle, zAngle);
         public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
-        // worldPositionStays: keep the world position, rotation and scale (else the local values).
+        // worldPositionStays: keep the world position and rotation (else the local values).
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
             if (p == m_Parent) return;
-            Vector3 wp = position, we = eulerAngles, ws = lossyScale;
+            Vector3 wp = position, we = eulerAngles;
             bool ddol = root.gameObject.ddol;
             SetParentNoRefresh(p);
             if (p == null) gameObject.ddol = ddol;
             if (!worldPositionStays) { Engine.Refresh(gameObject); return; }
             position = wp;
             m_LocalEuler = Turned(p) ? (Quaternion.Inverse(p.rotation) * Quaternion.Euler(we)).eulerAngles : we;
-            var ps = p == null ? Vector3.one : p.lossyScale;
-            m_LocalScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             Engine.Refresh(gameObject);
         }
-        static float Div(float a, float b) => b == 0 ? a : a / b;
         internal void SetParentNoRefresh(Transform p)
         {
             m_Parent?.m_Children.Remove(this);

@@ -314,7 +314,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
             var srcT = src.transform;
-            var t = new Transform { m_LocalPosition = srcT.m_LocalPosition, m_LocalEuler = srcT.m_LocalEuler, m_LocalScale = srcT.m_LocalScale };
+            var t = new Transform { m_LocalPosition = srcT.m_LocalPosition, m_LocalEuler = srcT.m_LocalEuler };
             var go = new GameObject(src.name, t) { tag = src.tag };
             go.SetActiveNoRefresh(src.activeSelf);
             map[src] = go; map[srcT] = t;
@@ -383,7 +383,7 @@ namespace UnityEngine
         }
 
         // ---------------------------------------------------------------- triggers
-        // World-axis boxes (BoxCollider: position + center * lossyScale, size * |lossyScale|); OnTriggerEnter when
+        // World-axis boxes (BoxCollider: position + center, size); OnTriggerEnter when
         // an overlap of two colliders (one a trigger, not on the same object) starts.
         static void RunTriggers()
         {
@@ -392,9 +392,9 @@ namespace UnityEngine
             var mins = new Vector3[n]; var maxs = new Vector3[n]; var keys = new float[n]; var order = new int[n];
             for (int i = 0; i < n; i++)
             {
-                var t = cs[i].transform; var s = t.lossyScale; var b = cs[i] as BoxCollider;
-                var half = b == null ? default : Vector3.Scale(b.size, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))) * 0.5f;
-                var ctr = t.position + (b == null ? default : Vector3.Scale(b.center, s));
+                var b = cs[i] as BoxCollider;
+                var half = b == null ? default : b.size * 0.5f;
+                var ctr = cs[i].transform.position + (b == null ? default : b.center);
                 mins[i] = ctr - half; maxs[i] = ctr + half; keys[i] = mins[i].z; order[i] = i;
             }
             Array.Sort(keys, order);

@@ -1,5 +1,5 @@
 // The engine stand-in's own host API (not a Unity API): what the engine would do around the game — register scenes
-// and resources, run frames, feed input, click, read back records, reset everything. See notes/HOST_API.md.
+// and resources, run frames, feed input, click, read back records, reset everything.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -11,9 +11,8 @@ namespace UnityEngine
         public const float FrameTime = Engine.FrameTime;
         public sealed class AudioPlay
         {
-            public AudioSource Source; public AudioClip Clip; public bool OneShot; public float ListenerVolume, Time;
+            public AudioClip Clip;
             public string ClipName => Clip != null ? Clip.name : null;
-            public override string ToString() => (ClipName ?? "null") + (OneShot ? " (one shot)" : "");
         }
         public sealed class GizmoCall
         {
@@ -97,9 +96,7 @@ namespace UnityEngine
         public static GameObject Find(string name) => FindAll(name).Find(go => true);
         public static List<T> FindObjectsOfType<T>(bool includeInactive = true) => Engine.FindObjectsOfType<T>(includeInactive);
 
-        // OnDrawGizmos on the behaviours of live active objects (Gizmos color / matrix reset before each).
-        public static void DrawGizmos() { foreach (var go in Engine.LiveObjects()) if (go.activeInHierarchy) DrawGizmosOf(go); }
-        // The same for one hierarchy, prefab or not.
+        // OnDrawGizmos on the behaviours of one hierarchy, prefab or not (Gizmos color / matrix reset before each).
         public static void DrawGizmos(GameObject root)
         {
             DrawGizmosOf(root);

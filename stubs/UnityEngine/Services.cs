@@ -36,8 +36,8 @@ namespace UnityEngine
     public static class Gizmos
     {
         public static Color color { get; set; } = Color.white;
-        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
-        internal static void Reset() { color = Color.white; matrix = Matrix4x4.identity; }
+        public static Matrix4x4 matrix { get; set; }
+        internal static void Reset() { color = Color.white; matrix = default; }
         public static void DrawWireCube(Vector3 center, Vector3 size) => EngineHost.GizmoCalls.Add(new EngineHost.GizmoCall { Method = "DrawWireCube", Color = color, Matrix = matrix, A = center, B = size });
     }
 
@@ -58,7 +58,7 @@ namespace UnityEngine
     public static class Application
     {
         static string m_Version;
-        internal static void Reset() { m_Version = null; platform = RuntimePlatform.Android; targetFrameRate = -1; }
+        internal static void Reset() { m_Version = null; platform = RuntimePlatform.Android; }
         // The output folder's Resources/ProjectSettings.json {"version": ...}, else "1.0"; EngineHost.AppVersion sets it.
         public static string version
         {
@@ -75,7 +75,7 @@ namespace UnityEngine
             internal set => m_Version = value;
         }
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate { get; set; }
         public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
     }
 
@@ -188,20 +188,15 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pending = new(), down = new();
         static readonly Queue<Touch> touchQueue = new();
         static Touch[] m_Touches = new Touch[0];
-        static bool mouseHeld;
         internal static void QueueKey(KeyCode key) => pending.Add(key);
         internal static void QueueTouch(Vector2 position, TouchPhase phase) => touchQueue.Enqueue(new Touch { position = position, phase = phase });
-        internal static void Reset() { pending.Clear(); down.Clear(); touchQueue.Clear(); m_Touches = new Touch[0]; mouseHeld = false; mousePosition = default; }
+        internal static void Reset() { pending.Clear(); down.Clear(); touchQueue.Clear(); m_Touches = new Touch[0]; }
         internal static void BeginFrame()
         {
             down.Clear(); down.UnionWith(pending); pending.Clear();
             m_Touches = touchQueue.Count > 0 ? new[] { touchQueue.Dequeue() } : new Touch[0];
-            if (m_Touches.Length > 0) mousePosition = m_Touches[0].position;
-            mouseHeld = m_Touches.Length > 0 && m_Touches[0].phase != TouchPhase.Ended && m_Touches[0].phase != TouchPhase.Canceled;
         }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
-        public static Vector3 mousePosition { get; private set; }
         public static int touchCount => m_Touches.Length;
         public static Touch GetTouch(int index) => m_Touches[index];
     }
