@@ -5,7 +5,6 @@ using System.Collections.Generic;
 public enum ImpactFeedback {
     Light,
     Medium,
-    Heavy,
 }
 
 public static class HapticManager {

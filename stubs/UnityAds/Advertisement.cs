@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Advertisements {
     public enum ShowResult {
         Failed,
-        Skipped,
         Finished,
     }
 

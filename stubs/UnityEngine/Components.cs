@@ -88,15 +88,13 @@ namespace UnityEngine
 
     // Triggers: see Engine.RunTriggers.
     public class Collider : Component { public bool enabled = true, isTrigger; }
-    public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
+    public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
+    public enum AmbientMode { Trilight = 1 }
 }
-
-namespace UnityEngine.EventSystems { }
 
 namespace UnityEngine.Events
 {

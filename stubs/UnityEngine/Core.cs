@@ -21,7 +21,6 @@ namespace UnityEngine
         public static bool operator ==(Object x, Object y) => IsNull(x) || IsNull(y) ? IsNull(x) && IsNull(y) : ReferenceEquals(x, y);
         public static bool operator !=(Object x, Object y) => !(x == y);
         public static implicit operator bool(Object exists) => !IsNull(exists);
-        internal Object ShallowCopy() { var c = (Object)MemberwiseClone(); c.instanceId = ++_nextId; c.destroyQueued = false; return c; }
 
         // Active scene objects only.
         public static T FindObjectOfType<T>() where T : Object => Engine.FindObjectsOfType<T>(false).Find(o => true);
@@ -128,24 +127,20 @@ namespace UnityEngine
             set => m_LocalPosition = m_Parent == null ? value : value - m_Parent.position;
         }
         public Vector3 localEulerAngles { get => Quaternion.Normalize360(m_LocalEuler); set => m_LocalEuler = value; }
-        internal Quaternion rotation => m_Parent == null ? Quaternion.Euler(m_LocalEuler) : m_Parent.rotation * Quaternion.Euler(m_LocalEuler);
-        internal Vector3 eulerAngles => Turned(m_Parent) ? rotation.eulerAngles : localEulerAngles;
-        static bool Turned(Transform t) { for (; t != null; t = t.m_Parent) if (t.m_LocalEuler.x != 0 || t.m_LocalEuler.y != 0 || t.m_LocalEuler.z != 0) return true; return false; }
         public Matrix4x4 localToWorldMatrix { get { var p = position; return new() { m03 = p.x, m13 = p.y, m23 = p.z }; } }
         internal Transform root => m_Parent == null ? this : m_Parent.root;
         public void Rotate(float xAngle, float yAngle, float zAngle) => m_LocalEuler += new Vector3(xAngle, yAngle, zAngle);
         public void SetAsLastSibling() { if (m_Parent != null) { m_Parent.m_Children.Remove(this); m_Parent.m_Children.Add(this); } }
-        // worldPositionStays: keep the world position and rotation (else the local values).
+        // worldPositionStays: keep the world position (else the local values).
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
             if (p == m_Parent) return;
-            Vector3 wp = position, we = eulerAngles;
+            Vector3 wp = position;
             bool ddol = root.gameObject.ddol;
             SetParentNoRefresh(p);
             if (p == null) gameObject.ddol = ddol;
             if (!worldPositionStays) { Engine.Refresh(gameObject); return; }
             position = wp;
-            m_LocalEuler = Turned(p) ? (Quaternion.Inverse(p.rotation) * Quaternion.Euler(we)).eulerAngles : we;
             Engine.Refresh(gameObject);
         }
         internal void SetParentNoRefresh(Transform p)
@@ -160,7 +155,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour Owner;
         internal string MethodName;
-        internal readonly Stack<IEnumerator> Stack = new();
+        internal IEnumerator Routine;
         internal object Wait;
         internal int StepFrame;
         internal double ResumeAt;

@@ -139,7 +139,6 @@ namespace UnityEngine
                     if (co.Owner.destroyed || !co.Owner.gameObject.IsLive) co.Done = true;
                     else if (IsReady(co)) Step(co);
                 }
-                CallAll("LateUpdate");
                 RunTriggers();
                 ProcessDestroys();
             }
@@ -182,7 +181,7 @@ namespace UnityEngine
         {
             if (!LiveForCoroutine(mb)) return null;
             var co = new Coroutine { Owner = mb, MethodName = methodName };
-            co.Stack.Push(routine ?? throw new NullReferenceException("routine is null"));
+            co.Routine = routine ?? throw new NullReferenceException("routine is null");
             coroutines.Add(co);
             Step(co);
             return co;
@@ -200,27 +199,20 @@ namespace UnityEngine
         }
         static void Step(Coroutine co)
         {
-            while (!co.Done)
-            {
-                var top = co.Stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { co.Done = true; Debug.LogException(e); return; }
-                if (co.Done) return;
-                if (!more) { co.Stack.Pop(); co.Done = co.Stack.Count == 0; continue; }
-                var y = top.Current;
-                if (y is IEnumerator nested) { co.Stack.Push(nested); continue; }
-                co.Wait = y;
-                co.StepFrame = frameCount;
-                co.ResumeAt = y is WaitForSeconds ws ? time + ws.seconds : y is WaitForSecondsRealtime wr ? realtime + wr.seconds : 0;
-                return;
-            }
+            bool more;
+            try { more = co.Routine.MoveNext(); }
+            catch (Exception e) { co.Done = true; Debug.LogException(e); return; }
+            if (co.Done) return;
+            if (!more) { co.Done = true; return; }
+            var y = co.Routine.Current;
+            co.Wait = y;
+            co.StepFrame = frameCount;
+            co.ResumeAt = y is WaitForSeconds ws ? time + ws.seconds : y is WaitForSecondsRealtime wr ? realtime + wr.seconds : 0;
         }
         static bool IsReady(Coroutine co) => frameCount > co.StepFrame && co.Wait switch
         {
             WaitForSeconds => time + 1e-6 >= co.ResumeAt,
             WaitForSecondsRealtime => realtime + 1e-6 >= co.ResumeAt,
-            Coroutine c => c.Done,
             _ => true
         };
 
@@ -292,13 +284,7 @@ namespace UnityEngine
         internal static Object Instantiate(Object original, Transform parent, Vector3? pos, Quaternion? rot)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                var copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var clone = CloneTree(src, map);
             clone.name = src.name + "(Clone)";
@@ -307,7 +293,7 @@ namespace UnityEngine
                 if (kv.Key is Component sc) CopyFields(sc, kv.Value, map, visited);
             var st = src.transform; var ct = clone.transform;
             if (parent != null) ct.SetParentNoRefresh(parent);   // keeps local values
-            else { ct.m_LocalPosition = pos ?? st.position; ct.m_LocalEuler = rot?.eulerAngles ?? st.eulerAngles; }
+            else { ct.m_LocalPosition = pos ?? st.position; ct.m_LocalEuler = rot?.eulerAngles ?? st.localEulerAngles; }
             Refresh(clone);
             return original is Component oc ? (Object)map[oc] : clone;
         }
@@ -349,8 +335,7 @@ namespace UnityEngine
             if (v == null) return null;
             if (v is Object uo) return map.TryGetValue(uo, out var c) ? c : v;
             var t = v.GetType();
-            if (t.IsValueType || v is string) return v;
-            if (v is Delegate d) return Rebind(d, map);
+            if (t.IsValueType || v is string || v is Delegate) return v;
             if (visited.TryGetValue(v, out var done)) return done;
             if (v is Array a)
             {
@@ -374,16 +359,9 @@ namespace UnityEngine
                     if (!f.IsNotSerialized) f.SetValue(n, CopyValue(f.GetValue(v), map, visited));
             return n;
         }
-        static Delegate Rebind(Delegate d, Dictionary<object, object> map)
-        {
-            Delegate r = null;
-            foreach (var x in d.GetInvocationList())
-                r = Delegate.Combine(r, x.Target != null && map.TryGetValue(x.Target, out var nt) ? Delegate.CreateDelegate(d.GetType(), nt, x.Method) : x);
-            return r;
-        }
 
         // ---------------------------------------------------------------- triggers
-        // World-axis boxes (BoxCollider: position + center, size); OnTriggerEnter when
+        // World-axis boxes (BoxCollider: position, size); OnTriggerEnter when
         // an overlap of two colliders (one a trigger, not on the same object) starts.
         static void RunTriggers()
         {
@@ -394,7 +372,7 @@ namespace UnityEngine
             {
                 var b = cs[i] as BoxCollider;
                 var half = b == null ? default : b.size * 0.5f;
-                var ctr = cs[i].transform.position + (b == null ? default : b.center);
+                var ctr = cs[i].transform.position;
                 mins[i] = ctr - half; maxs[i] = ctr + half; keys[i] = mins[i].z; order[i] = i;
             }
             Array.Sort(keys, order);

@@ -74,7 +74,7 @@ namespace UnityEngine
             Touch(new Vector2(540 + dx, 960 + dy), TouchPhase.Ended);
         }
         // The Button on go or its nearest parent having one (onClick runs when active, enabled and interactable);
-        // else, when go has a Collider, OnMouseDown / OnMouseUp / OnMouseUpAsButton. False when nothing took it.
+        // else, when go has a Collider, OnMouseDown. False when nothing took it.
         public static bool Click(GameObject go)
         {
             if (go == null || !go.IsLive) return false;
@@ -85,7 +85,7 @@ namespace UnityEngine
                     return true;
                 }
             if (go.GetComponent<Collider>() == null) return false;
-            foreach (var m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }) Engine.SendToObject(go, m, null);
+            Engine.SendToObject(go, "OnMouseDown", null);
             return true;
         }
         // The first active live object of that name.

@@ -9,7 +9,6 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -68,27 +67,21 @@ namespace UnityEngine
         {
             if (obj == null) return "";
             using var ms = new MemoryStream();
-            using (var w = new Utf8JsonWriter(ms, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping })) Write(w, obj, obj.GetType());
+            using (var w = new Utf8JsonWriter(ms)) Write(w, obj, obj.GetType());
             return Encoding.UTF8.GetString(ms.ToArray());
         }
         static void Write(Utf8JsonWriter w, object v, Type t)
         {
-            if (t == typeof(string)) w.WriteStringValue((string)v ?? "");
-            else if (t == typeof(bool)) w.WriteBooleanValue((bool)v);
-            else if (t == typeof(float)) w.WriteNumberValue((float)v);
-            else if (t == typeof(double)) w.WriteNumberValue((double)v);
-            else if (t.IsEnum || t.IsPrimitive) w.WriteNumberValue(Convert.ToInt64(v, CultureInfo.InvariantCulture));
-            else if (typeof(Object).IsAssignableFrom(t)) { w.WriteStartObject(); w.WriteNumber("instanceID", v is Object uo && uo ? uo.instanceId : 0); w.WriteEndObject(); }
-            else if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (t.IsEnum || t.IsPrimitive) w.WriteNumberValue(Convert.ToInt64(v, CultureInfo.InvariantCulture));
+            else if (t.IsArray)
             {
-                var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                var et = t.GetElementType();
                 w.WriteStartArray();
                 if (v != null) foreach (var x in (IEnumerable)v) Write(w, x, et);
                 w.WriteEndArray();
             }
             else
             {
-                v ??= Activator.CreateInstance(t, true);
                 w.WriteStartObject();
                 foreach (var f in SerializedFields(t)) { w.WritePropertyName(f.Name); Write(w, f.GetValue(v), f.FieldType); }
                 w.WriteEndObject();

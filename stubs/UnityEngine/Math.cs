@@ -47,13 +47,6 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new(0, 0, 0, 1);
-        // Unity's order: z, then x, then y.
-        public static Quaternion Euler(Vector3 e)
-        {
-            double hx = e.x * Math.PI / 360, hy = e.y * Math.PI / 360, hz = e.z * Math.PI / 360;
-            return new Quaternion(0, (float)Math.Sin(hy), 0, (float)Math.Cos(hy)) * new Quaternion((float)Math.Sin(hx), 0, 0, (float)Math.Cos(hx))
-                * new Quaternion(0, 0, (float)Math.Sin(hz), (float)Math.Cos(hz));
-        }
         public Vector3 eulerAngles
         {
             get
@@ -67,10 +60,6 @@ namespace UnityEngine
         }
         internal static Vector3 Normalize360(Vector3 v) => new(N(v.x), N(v.y), N(v.z));
         static float N(float a) { a %= 360f; if (a < 0) a += 360f; return a > 359.9999f || a < 1e-4f ? 0f : a; }
-        public static Quaternion Inverse(Quaternion q) { float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w; return new(-q.x / n, -q.y / n, -q.z / n, q.w / n); }
-        public static Quaternion operator *(Quaternion a, Quaternion b) => new(
-            a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-            a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x, a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
     }
 
     // Only the translation column (what the gizmo records are read for).

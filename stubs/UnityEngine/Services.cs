@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -52,28 +51,15 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-    public enum SystemLanguage { English = 10, French = 14, German = 15, Italian = 21, Portuguese = 28, Russian = 30, Spanish = 34, Unknown = 42 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum SystemLanguage { English = 10, German = 15 }
 
     public static class Application
     {
         static string m_Version;
         internal static void Reset() { m_Version = null; platform = RuntimePlatform.Android; }
-        // The output folder's Resources/ProjectSettings.json {"version": ...}, else "1.0"; EngineHost.AppVersion sets it.
-        public static string version
-        {
-            get
-            {
-                if (m_Version != null) return m_Version;
-                m_Version = "1.0";
-                var file = Path.Combine(AppContext.BaseDirectory, "Resources", "ProjectSettings.json");
-                if (File.Exists(file))
-                    using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-                        if (doc.RootElement.TryGetProperty("version", out var v) && v.ValueKind == JsonValueKind.String) m_Version = v.GetString();
-                return m_Version;
-            }
-            internal set => m_Version = value;
-        }
+        // "1.0" unless EngineHost.AppVersion sets it.
+        public static string version { get => m_Version ?? "1.0"; internal set => m_Version = value; }
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.Android;
         public static int targetFrameRate { get; set; }
         public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
@@ -90,30 +76,15 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
     }
 
-    // Values from the output folder's Resources/RemoteSettings.json (a flat object) if present, and EngineHost.SetRemoteSetting.
+    // Values from EngineHost.SetRemoteSetting.
     public static class RemoteSettings
     {
         public delegate void UpdatedEventHandler();
         public static event UpdatedEventHandler Updated;
-        static Dictionary<string, object> m_Values;
-        static Dictionary<string, object> Values => m_Values ??= Load();
-        internal static void Reset() { m_Values = null; Updated = null; }
+        static readonly Dictionary<string, object> Values = new();
+        internal static void Reset() { Values.Clear(); Updated = null; }
         internal static void Set(string key, object value) => Values[key] = value;
         internal static void RaiseUpdated() => Updated?.Invoke();
-        static Dictionary<string, object> Load()
-        {
-            var r = new Dictionary<string, object>();
-            var file = Path.Combine(AppContext.BaseDirectory, "Resources", "RemoteSettings.json");
-            if (File.Exists(file))
-                using (var doc = JsonDocument.Parse(File.ReadAllText(file)))
-                    foreach (var p in doc.RootElement.EnumerateObject())
-                        r[p.Name] = p.Value.ValueKind switch
-                        {
-                            JsonValueKind.Number => p.Value.GetDouble(), JsonValueKind.True => true, JsonValueKind.False => false,
-                            JsonValueKind.String => p.Value.GetString(), _ => p.Value.GetRawText()
-                        };
-            return r;
-        }
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && !(v is string || v is bool) ? (int)Convert.ToDouble(v, CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
     }
@@ -126,11 +97,10 @@ namespace UnityEngine
     }
 
     // Load / LoadAll give what the host registered under a path (EngineHost.RegisterResource), and a TextAsset for an
-    // output-folder file Resources/<path>.txt|.json|.bytes|.xml|.csv; paths are case-insensitive.
+    // output-folder file Resources/<path>.json; paths are case-insensitive.
     public static class Resources
     {
         const StringComparison IC = StringComparison.OrdinalIgnoreCase;
-        static readonly string[] exts = { ".txt", ".json", ".bytes", ".xml", ".csv" };
         static readonly List<KeyValuePair<string, Object>> registry = new();
         static readonly Dictionary<string, TextAsset> texts = new(StringComparer.OrdinalIgnoreCase);
         static string Folder => Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -147,7 +117,7 @@ namespace UnityEngine
             path = Norm(path);
             foreach (var kv in registry) if (kv.Key.Equals(path, IC) && kv.Value is T t && kv.Value) return t;
             if (typeof(T).IsAssignableFrom(typeof(TextAsset)))
-                foreach (var ext in exts) if (File.Exists(Path.Combine(Folder, path + ext))) return (T)(Object)ReadText(Path.Combine(Folder, path + ext));
+                if (File.Exists(Path.Combine(Folder, path + ".json"))) return (T)(Object)ReadText(Path.Combine(Folder, path + ".json"));
             return null;
         }
         // Also what is under "path/...".
@@ -156,30 +126,20 @@ namespace UnityEngine
             path = Norm(path);
             var r = new List<Object>();
             foreach (var kv in registry) if ((path.Length == 0 || kv.Key.Equals(path, IC) || kv.Key.StartsWith(path + "/", IC)) && kv.Value) r.Add(kv.Value);
-            var dir = Path.Combine(Folder, path);
-            if (Directory.Exists(dir))
-                foreach (var file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-                    if (Array.IndexOf(exts, Path.GetExtension(file).ToLowerInvariant()) >= 0) r.Add(ReadText(file));
             var single = Load<TextAsset>(path);
             if (single != null && !r.Contains(single)) r.Add(single);
             return r.ToArray();
         }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Ended = 3, Canceled = 4 }
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12
-    }
+    public enum KeyCode { Escape = 27, F12 = 293 }
 
     // Keys and one finger are fed by EngineHost.PressKey / Touch / Swipe, one state per frame;
     // mouse button 0 and mousePosition follow the finger.
