@@ -147,7 +147,6 @@ public static class Scenes
     static Transform Canvas()
     {
         var canvas = Obj("Canvas", null, null, new Vector3(0, -1000, 0)).transform;   // UI colliders kept away from the track
-        canvas.gameObject.AddComponent<Canvas>();
         var popups = Obj("PopupManager", canvas).AddComponent<PopupManager>();
         popups.waitingScreenPrefab = _waitingScreen;
 
@@ -253,7 +252,7 @@ public static class Scenes
                 car.SetActive(false);
                 var triger = trigger.AddComponent<EnviroTriger>();
                 triger.interactiveObjects = new BaseInteractiveObject[] { car.AddComponent<EnviroCar>() };
-                triger.qualityProfiledObjecrs = new Renderer[] { Obj("Detail", block).AddComponent<MeshRenderer>() };
+                triger.qualityProfiledObjecrs = new Renderer[] { Obj("Detail", block).AddComponent<Renderer>() };
                 world.availablePatterns.Add(block);
             }
             enviro.worlds.Add(world);
@@ -305,7 +304,11 @@ public static class Scenes
         Btn("Resume", paused, ui.ResumePausedGame);
         Btn("Cancel", paused, ui.CancelPausedGame);
         Panel(ui, UIGamePlayPanel.Empty);
-        Btn("ResultBack", Panel(ui, UIGamePlayPanel.ResultScreen), gamePlay.LoadMainScreen);
+        var result = Obj("ResultScreen", ui).AddComponent<UI_Panel_Result>();
+        ui.panels.Add(result);
+        result.scoreLabel = Label("scoreLabel", result);
+        result.bestLabel = Label("bestLabel", result);
+        Btn("ResultBack", result, gamePlay.LoadMainScreen);
 
         var skins = Obj("Zombies", ui).AddComponent<UI_Panel_Zombies>();
         ui.panels.Add(skins);

@@ -88,15 +88,14 @@ public class Coin : BaseInteractiveObject
     
     private void RootateLoop()
     {
-        icon.Rotate(0, 360*Time.deltaTime, 0);
+        icon.Rotate(0, 360*0.04f, 0);
     }
     
     private void OnTriggerEnter(Collider other)
     {
         if (other.tag == "Activator")
         {
-            // The spin is driven by a 0.04 s repeat. It is scaled by deltaTime, so its speed
-            // varies with frame time.
+            // The spin is driven by a 0.04 s repeat that turns a fixed step: one turn a second.
             InvokeRepeating("RootateLoop", 0f, 0.04f);
         }
         else if (other.tag == "Deactivator")

@@ -164,7 +164,6 @@ public enum EnviroWorldType{
 public enum QualityProfile{
 	High,
 	Medium,
-	Low,
 }
 
 public enum AchievementType{

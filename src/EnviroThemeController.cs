@@ -137,8 +137,7 @@ public class EnviroThemeController : MonoBehaviour, IGameEventListner
    
     /// <summary>
     /// Blends from whatever values are live now, so an interrupted blend resumes smoothly from its
-    /// midpoint. The loop exits before t reaches 1, so the last frame lands just short of the
-    /// target values.
+    /// midpoint, and ends on the target values.
     /// </summary>
     IEnumerator ApplyThemeOverTime(float time)
     {
@@ -169,17 +168,16 @@ public class EnviroThemeController : MonoBehaviour, IGameEventListner
             elapsedTime += Time.deltaTime;
             yield return null;
         }
+        ApplyThemeNow(newTheme);
     }
 
-    /// <summary>
-    /// Fog start distance is not set here, so an instant switch keeps the previous fog start.
-    /// </summary>
     private void ApplyThemeNow(EnvitoTheme theme)
     {
         mainLight.intensity = theme.lightIntensity;
         mainLight.color = theme.lightColor;
         mainCamera.backgroundColor = theme.bckColor;
         RenderSettings.fogColor = theme.fogColor;
+        RenderSettings.fogStartDistance = theme.fogStart;
         _skyMainModule.simulationSpeed = theme.skySpeed;
         cloudMaterial.color = theme.cloudColor;
     }

@@ -1,17 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the gameplay effects: fx prefabs made at a position and removed after fxLifeTime, the
+/// Plays the gameplay effects: fx prefabs made at a position and removed after FX_LIFE_TIME, the
 /// camera shake, the world animator's pause and the UI confetti.
 /// </summary>
 public class FxController : MonoBehaviour
 {
+    const float FX_LIFE_TIME = 2f;
+
     public GameObject coinFx;
     public GameObject onDestroyFx;
     public GameObject uiComfetti;
     public Animator worldAnimator;
     public Animator cameraAnimator;
-    public float fxLifeTime = 2f;
 
     public void CreateCoinFx(Vector3 position)
     {
@@ -44,6 +45,6 @@ public class FxController : MonoBehaviour
     private void CreateFx(GameObject prefab, Vector3 position)
     {
         var fx = Instantiate(prefab, position, Quaternion.identity);
-        Destroy(fx, fxLifeTime);
+        Destroy(fx, FX_LIFE_TIME);
     }
 }

@@ -771,7 +771,7 @@ public class GsController : MSingleton<GsController>
 	}
 
 	/// <summary>
-	/// On error nothing happens and the callback is never used.
+	/// On error nothing happens; the callback is called on success only.
 	/// </summary>
 	public static void ClaimBonus(BonusCode code, System.Action<bool> callback = null)
 	{
@@ -788,7 +788,10 @@ public class GsController : MSingleton<GsController>
 			int tokens = response.ScriptData.GetInt("TOKENS").GetValueOrDefault(0);
 			int coins = response.ScriptData.GetInt("COINS").GetValueOrDefault(0);
 			MSingleton<GameData>.Instance.currencies.SetBaseCurrencies(tokens, coins);
-			if (callback != null) callback(true);
+			if (callback != null)
+			{
+				callback(true);
+			}
 		});
 	}
 

@@ -346,7 +346,6 @@ public class InteractiveManager : MonoBehaviour,IProgressionObject
     void OnStartRun()
     {
         _currentProgressionLvl = 0;
-        // Throws when gameProgression is empty.
         currentBalance = gameProgression[_currentProgressionLvl];
         spawnPowerupPattern = false;
         StopCoroutine("PowerupSpawner");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
@@ -24,11 +23,28 @@ public static class Language
         if (_texts == null)
         {
             TextAsset file = Resources.Load<TextAsset>("Language");
-            _texts = file == null ? new Dictionary<string, string>() : JsonSerializer.Deserialize<Dictionary<string, string>>(file.text);
+            _texts = new Dictionary<string, string>();
+            if (file != null)
+            {
+                JsonUtility.FromJson<LanguageTexts>(file.text).texts.ForEach(o => _texts[o.key] = o.text);
+            }
         }
         string text;
         return _texts.TryGetValue(key, out text) ? text : key;
     }
+}
+
+[Serializable]
+public class LanguageTexts
+{
+    public List<LanguageText> texts;
+}
+
+[Serializable]
+public class LanguageText
+{
+    public string key;
+    public string text;
 }
 
 [Serializable]

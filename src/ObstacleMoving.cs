@@ -86,11 +86,6 @@ public class ObstacleMoving : Obstacle
 	public override void Destroy ()
 	{
 		base.Destroy ();
-
-		Fasade.Instance.fxController.CreateOnDestroyFx(onDestroyFxSlot.position);
-
-		// Deactivate also unregisters the kill and revive listeners.
-		Deactivate();
 	}
 	
 	void OnTriggerEnter(Collider other)

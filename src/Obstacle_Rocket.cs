@@ -113,10 +113,7 @@ public class Obstacle_Rocket : Obstacle
 
     public override void Destroy()
     {
-        // The base Destroy already spawns the effect and deactivates, so both happen twice here.
         base.Destroy();
-        MSingleton<Fasade>.Instance.fxController.CreateOnDestroyFx(onDestroyFxSlot.position);
-        Deactivate();
     }
 
     #endregion

@@ -15,9 +15,9 @@ public class PlayerController : MonoBehaviour
     /// The lanes' x positions, the same ones Obstacle_Rocket names.
     /// </summary>
     private static readonly float[] _lanes = { -5f, -2.5f, 0f, 2.5f, 5f };
-    private const int MiddleLane = 2;
+    private const int MIDDLE_LANE = 2;
 
-    private int _lane = MiddleLane;
+    private int _lane = MIDDLE_LANE;
     private bool _isRunning;
     private bool _isKilled;
     private Vector3 _startPosition;
@@ -130,7 +130,7 @@ public class PlayerController : MonoBehaviour
     {
         _isRunning = false;
         _isKilled = false;
-        _lane = MiddleLane;
+        _lane = MIDDLE_LANE;
         transform.position = _startPosition;
     }
 }

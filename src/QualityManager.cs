@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class QualityManager : MSingleton<QualityManager>
 {
-    [SerializeField]
     private QualityProfile _curerentQualityProfile = QualityProfile.High;
 
     public QualityProfile curerentQualityProfile

@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// What one run has gathered: distance, coins, revives and opened mystery boxes. Everything goes
+/// What one run has gathered: distance, seconds, coins, revives and opened mystery boxes. Everything goes
 /// back to zero when a run starts and on the main screen.
 /// </summary>
 public class SesionStats : MonoBehaviour
 {
     private float _startZ;
+    private float _startTime;
     private int _coins;
     private int _revives;
     private int _mysteryBoxesOpened;
@@ -22,6 +23,14 @@ public class SesionStats : MonoBehaviour
     public int Distance
     {
         get { return Mathf.RoundToInt(MSingleton<Fasade>.Instance.playerController.transform.position.z - _startZ); }
+    }
+
+    /// <summary>
+    /// Game time since the run started, in whole seconds.
+    /// </summary>
+    public int Seconds
+    {
+        get { return Mathf.RoundToInt(Time.time - _startTime); }
     }
 
     private void Awake()
@@ -73,6 +82,7 @@ public class SesionStats : MonoBehaviour
     {
         ResetStats();
         _startZ = MSingleton<Fasade>.Instance.playerController.transform.position.z;
+        _startTime = Time.time;
     }
 
     private void OnRevive()

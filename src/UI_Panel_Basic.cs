@@ -1,7 +1,7 @@
 using MUI;
 
 /// <summary>
-/// A panel with no behaviour of its own (main menu, pause, empty, result screen); its type is
+/// A panel with no behaviour of its own (main menu, pause, empty); its type is
 /// set on the object.
 /// </summary>
 public class UI_Panel_Basic : MView<UIGamePlayPanel>

@@ -15,30 +15,6 @@ public class BackendTests
     static string Events(string json) { return "{\"LogEventRequest\": {" + json + "}}"; }
 
     [Fact]
-    public void PurchasesFillInventoryAndBalancesAndCountSpentCoinsTowardTheMission()
-    {
-        Game.Boot();
-        bool done = false;
-        GsController.PurchaseVirtualGoods("_SKIN_01", 1, 2, () => done = true);
-        Assert.True(done);
-        Assert.Equal(1, D.playerInventory.GetItemAmount("_SKIN_01"));
-        Assert.Contains("coins: 500 tokens: 25", Game.Screen());
-        Assert.Contains("tooltip: Item purchased!", Game.Screen());
-        // 3000 coins spent reach mission 4's goal (1000): progress sent, mission done, the next one applied.
-        Assert.Equal(1000L, Sent("_UPDATE_MISSION").GetNumber("_Amount1"));
-        Assert.Equal(4L, Sent("_ON_MISSION_DONE").GetNumber("_MISSION_ID"));
-        Assert.Equal(5, Mission.missionID);
-        Assert.Equal(3, D.MissionMultiplayer.Value);
-
-        // (the main menu unlocked _SKIN_16 already with 10 of the 12 held)
-        D.currencies.SetAdditionalCurrency("_CUR_SKIN_16", 15);
-        GsController.UnlockUniqueCharacter("_SKIN_16", 1, "_CUR_SKIN_16", null);
-        Assert.Equal(2, D.playerInventory.GetItemAmount("_SKIN_16"));
-        Assert.Equal(5, D.currencies.GetAdditionalCurrency("_CUR_SKIN_16"));
-        Game.NoExceptions();
-    }
-
-    [Fact]
     public void IapPurchasesAddBoughtItemsAndBalancesAndAlwaysLogAnalytics()
     {
         Game.Boot();

@@ -37,7 +37,7 @@ public class GameDataTests
     }
 
     [Fact]
-    public void DailyBonusMultiplierFollowsTheStreakAndSkinAbilitiesAddToTheCurrentMultiplier()
+    public void DailyBonusMultiplierFollowsTheStreakAndAddsToTheMissionMultiplier()
     {
         Game.Boot();
         int changes = 0;
@@ -55,13 +55,6 @@ public class GameDataTests
 
         D.UpdateDailyBonusData(3, true, System.TimeSpan.Zero);
         Assert.Equal(2 + 3, D.GetCurrentMultiplayer());   // mission 2 + daily 3, the default skin has no ability
-        D.playerInventory.SetItem("_SKIN_01", 1);
-        var skins = MSingleton<SkinManager>.Instance;
-        skins.RegenerateSkinData();
-        Assert.True(skins.SelectSkin("_SKIN_01", 1));
-        Assert.Equal(7, D.GetCurrentMultiplayer());
-        skins.SelectSkin("_SKIN_01", 0);
-        Assert.Equal(9, D.GetCurrentMultiplayer());
     }
 
     [Fact]

@@ -101,39 +101,58 @@ public class RunFlowTests
     }
 
     [Fact]
-    public void Death_Cancel_OneMysteryBox_ResultScreen_BackToMainMenu()
+    public void Death_Cancel_OneMysteryBox_ResultScreen_ScoresTheRun_KeepsABetterBest_BackToMainMenu()
     {
         Game.Boot();
-        Game.Click("Play");
-        Kill();
-        Game.Click("ReviveCancel");
-        Assert.Contains("popup: MysteryBox", Game.Screen());
+        var data = MSingleton<GameData>.Instance;
+        var stats = Fasade.Instance.sesionStats;
+        foreach (var seconds in new[] { 1f, 2f })
+        {
+            Game.Click("Play");
+            EngineHost.Advance(seconds);
+            Kill();
+            Game.Click("ReviveCancel");
+            Assert.Contains("popup: MysteryBox", Game.Screen());
 
-        Game.Click("MysteryOpen");
-        Assert.Equal("_CONSUME_MYSTERYBOX", GS.SentRequests.Last().GetString("eventKey"));
-        Assert.Matches("rewardLabel: .+ x[0-9]+", Game.Screen());
-        Game.Click("MysteryClose");
+            Game.Click("MysteryOpen");
+            Assert.Equal("_CONSUME_MYSTERYBOX", GS.SentRequests.Last().GetString("eventKey"));
+            Assert.Matches("rewardLabel: .+ x[0-9]+", Game.Screen());
+            Game.Click("MysteryClose");
 
-        Assert.DoesNotContain("popup: MysteryBox", Game.Screen());
-        Assert.Equal(UIGamePlayPanel.ResultScreen, Panel());
-        Game.Click("ResultBack");
-        Assert.Equal(UIGamePlayPanel.MainMenu, Panel());
+            Assert.DoesNotContain("popup: MysteryBox", Game.Screen());
+            Assert.Equal(UIGamePlayPanel.ResultScreen, Panel());
+            int multiplier = data.GetCurrentMultiplayer();
+            long score = (stats.Distance * ConstData.SCORE_DISTANCE + stats.Coins * ConstData.SCORE_COIN) * multiplier;
+            Assert.True(stats.Distance > 0 && multiplier > 1);
+            var sent = GS.SentRequests.Last(o => o.GetString("eventKey") == "_SESION_RESULT");
+            Assert.Equal(new long?[] { stats.Coins, score, stats.Distance, (int)seconds, multiplier },
+                new[] { "_Coins", "_Score", "_Distance", "_SesionTime", "_ScoreMultiplier" }.Select(sent.GetNumber));
+            // the first run's score stays under the account's best (12500); the second beats a lowered best
+            Assert.Contains("scoreLabel: Score: " + score + " | bestLabel: " + (seconds == 1f ? "Best: 12500" : "New best!"), Game.Screen());
+            Assert.Equal(seconds == 1f ? 12500 : score, data.TotalScore);
+            Game.Click("ResultBack");
+            Assert.Equal(UIGamePlayPanel.MainMenu, Panel());
+            data.SetTotalScore(1);
+        }
         Game.NoExceptions();
     }
 
     [Fact]
-    public void MainMenuVisits_NoAdOnTheFirst_FacebookPromptOnceAfterARun_InterstitialWhenOneIsLoaded()
+    public void MainMenuVisits_RewardedVideoClaimsTheGemBonusOnce_NoInterstitialOnTheFirst_FacebookPromptOnceAfterARun_InterstitialWhenOneIsLoaded()
     {
         var server = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameSparks/server-data.json")));
         server["AccountDetailsRequest"]["currencies"]["_CUR_SKIN_16"] = 0;   // no unique skin unlock to take over a visit
         Game.Boot(server.ToJsonString(), 0f);
         Advertisement.TestMakeReady("video");
+        Advertisement.TestMakeReady("rewardedVideo");
         EngineHost.Advance(6f);
         Assert.Contains("panel: MainMenu", Game.Screen());
-        Assert.Empty(Advertisement.Shown);
+        Assert.Equal(new[] { "rewardedVideo" }, Advertisement.Shown);
+        Assert.Equal("VIDEO_GEM", GS.SentRequests.Last(o => o.GetString("eventKey") == "CLAIM_BONUS").GetString("BONUS_ID"));
+        Advertisement.TestMakeReady("rewardedVideo");   // the bonus is claimed: no video on later visits
 
         PlayAndCancel();
-        Assert.Equal(new[] { "video" }, Advertisement.Shown);
+        Assert.Equal(new[] { "rewardedVideo", "video" }, Advertisement.Shown);
         Assert.Contains("popup: FacebookConnect", Game.Screen());
         Game.Click("FacebookClose");
 
@@ -143,7 +162,7 @@ public class RunFlowTests
 
         PlayAndCancel();
         Assert.Equal(1, Chartboost.InterstitialsShown);
-        Assert.Single(Advertisement.Shown);
+        Assert.Equal(2, Advertisement.Shown.Count);
         Assert.DoesNotContain("popup: FacebookConnect", Game.Screen());
         Assert.Equal(UIGamePlayPanel.MainMenu, Panel());
         Game.NoExceptions();
@@ -178,8 +197,11 @@ public class RunFlowTests
     {
         Game.Boot();
         var theme = Game.Find<EnviroThemeController>();
+        Assert.Equal(theme.themes[0].fogStart, RenderSettings.fogStartDistance);   // InitGame's, set at once
         Game.Click("Play");
         Assert.Equal(EnviroThemeType.InGame, theme.currentTheme);
+        EngineHost.Advance(1.5f);                // the blend ends on InGame's values
+        Assert.Equal(new[] { theme.themes[1].lightIntensity, theme.themes[1].fogStart }, new[] { theme.mainLight.intensity, RenderSettings.fogStartDistance });
 
         theme.SetPowerupTheme(PowerupType.SpeedBoost, true);
         theme.SetPowerupTheme(PowerupType.Jet, true);

@@ -78,7 +78,7 @@ public class SkinTests
     }
 
     [Fact]
-    public void Buy_WithCoins_PaysOwnsAndSelects()
+    public void Buy_WithCoins_PaysOwnsSelects_AndCountsTheCoinsTowardTheMission()
     {
         var p = Open();
         Game.Click("Next");
@@ -93,6 +93,11 @@ public class SkinTests
         Assert.Equal("Item purchased!", Tooltip);
         Assert.NotNull(EngineHost.Find("Comfetti(Clone)"));
         Assert.DoesNotContain(EngineHost.FindObjectsOfType<UI_WaitingScreen>(), o => o.gameObject.activeInHierarchy);
+        // 3000 coins spent reach mission 4's goal (1000): progress sent, mission done, the next one applied.
+        Assert.Equal(1000L, GS.SentRequests.Last(o => o.GetString("eventKey") == "_UPDATE_MISSION").GetNumber("_Amount1"));
+        Assert.Equal(4L, GS.SentRequests.Last(o => o.GetString("eventKey") == "_ON_MISSION_DONE").GetNumber("_MISSION_ID"));
+        Assert.Equal(5, MSingleton<MissionManager>.Instance.currentMissionStatus.missionID);
+        Assert.Equal(3, MSingleton<GameData>.Instance.MissionMultiplayer.Value);
         Game.NoExceptions();
     }
 

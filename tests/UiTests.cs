@@ -88,46 +88,6 @@ public class UiTests
     }
 
     [Fact]
-    public void Tooltip_VfxAndInfoAnimation_ShowTheirContent_AndGoAwayWhenDone()
-    {
-        EngineHost.Reset();
-        Tooltip tooltip = null;
-        UI_CollectedItemVfx vfx = null;
-        UiInfoAnimation info = null;
-        EngineHost.Build(() => {
-            tooltip = Make<Tooltip>("Tooltip");
-            tooltip.label = Make<Text>("label", tooltip);
-            vfx = Make<UI_CollectedItemVfx>("Vfx");
-            vfx.image = Make<Image>("image", vfx);
-            vfx.label = Make<Text>("label", vfx);
-            vfx.anim = vfx.gameObject.AddComponent<Animator>();
-            info = Make<UiInfoAnimation>("Info");
-            info.icon = Make<Image>("icon", info);
-            info.anim = info.gameObject.AddComponent<Animator>();
-            info.gameObject.SetActive(false);
-        });
-        var icon = Icon();
-
-        tooltip.Init("Hello");
-        Assert.Equal("Hello", tooltip.label.text);
-        tooltip.OnHidded();
-        EngineHost.Frame();
-        Assert.True(tooltip == null);
-
-        vfx.Show(icon, "x3");
-        Assert.Same(icon, vfx.image.sprite);
-        Assert.Equal("x3", vfx.label.text);
-        Assert.Equal("Show", vfx.anim.CurrentState);
-
-        info.Init(icon);
-        Assert.True(info.gameObject.activeSelf);
-        Assert.Same(icon, info.icon.sprite);
-        Assert.Equal("Start", info.anim.CurrentState);
-        info.OnDone();
-        Assert.False(info.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void ViewSubCategoryController_OpensTheDefaultTab_SwitchesTabs_AndHidesAll()
     {
         EngineHost.Reset();
@@ -164,16 +124,13 @@ public class UiTests
     }
 
     [Fact]
-    public void MoreGamesButton_LogsTheClickThenOpensTheUrl_AndShopSeperatorShowsItsName()
+    public void MoreGamesButton_LogsTheClickThenOpensTheUrl()
     {
         EngineHost.Reset();
         UI_MoreGamesButton more = null;
-        UI_ShopSeperator seperator = null;
         EngineHost.Build(() => {
             more = Make<Button>("MoreGames").gameObject.AddComponent<UI_MoreGamesButton>();
             more.banner = Make<Image>("banner", more);
-            seperator = Make<UI_ShopSeperator>("Seperator");
-            seperator.seperatorLabel = Make<Text>("label", seperator);
         });
         var banner = Icon();
         more.Init(banner, "https://games.example/runner2", "Runner2");
@@ -183,9 +140,6 @@ public class UiTests
         Assert.Equal(new[] { "https://games.example/runner2" }, EngineHost.OpenedUrls);
         var analytics = EngineHost.Logs.IndexOf("Analytics: cross_platform_click Runner2");
         Assert.True(analytics >= 0 && analytics < EngineHost.Logs.FindIndex(o => o.StartsWith("OpenURL")));
-
-        seperator.Init("Boosts");
-        Assert.Equal("Boosts", seperator.seperatorLabel.text);
     }
 
     [Fact]

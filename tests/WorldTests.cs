@@ -194,8 +194,11 @@ public class WorldTests
         var im = Run(ghost: false);
         var taken = Place(im, B.Coins, 0, 50).GetComponentsInChildren<Coin>();
         var passed = Place(im, B.Coins, 5, 60).GetComponentsInChildren<Coin>();
-        EngineHost.Advance(3);
-        Assert.NotEqual(0, passed[0].icon.localEulerAngles.y);
+        EngineHost.Advance(2);
+        var y = passed[0].icon.localEulerAngles.y;
+        EngineHost.Advance(0.5f);                // one turn a second
+        Assert.InRange((passed[0].icon.localEulerAngles.y - y + 360) % 360, 165, 195);
+        EngineHost.Advance(0.5f);
         Assert.Equal(3, Fasade.Instance.sesionStats.Coins);
         Assert.All(taken, o => Assert.False(o.gameObject.activeSelf));
         Assert.Equal(3, EngineHost.FindAll("CoinFx(Clone)").Count);
@@ -248,6 +251,8 @@ public class WorldTests
         EngineHost.Advance(1);
         Assert.False(victim.gameObject.activeSelf);
         Assert.NotNull(Fx("DestroyFx"));
+        moving.Destroy();
+        Assert.Equal(2, EngineHost.FindAll("DestroyFx(Clone)").Count);   // one effect each
         Game.NoExceptions();
     }
 
@@ -266,18 +271,20 @@ public class WorldTests
         Assert.True(rocket.missle.gameObject.activeSelf);
         Assert.True(rocket.missle.localPosition.z < 100);
         Assert.True(rocket.missleLocalObject.localPosition.y > 0);
+        var parked = Place(im, B.ObstacleMedium, -5, 400).GetComponentsInChildren<Obstacle_Rocket>()[0];
 
         Fasade.Instance.gamePlayManager.OnPlayerKilled(0);
         Assert.False(rocket.gameObject.activeSelf);
-        Assert.False(rocket.missle.gameObject.activeSelf);
+        Assert.False(rocket.missle.gameObject.activeSelf || parked.gameObject.activeSelf);
         Assert.Equal(new[] { 3 }, landed);
-        Assert.NotNull(Fx("DestroyFx"));
+        Assert.Equal(rocket.missle.position, EngineHost.FindAll("DestroyFx(Clone)").Single().transform.position);   // only the missile in flight
 
         Fasade.Instance.gamePlayManager.Revive();
         var second = Place(im, B.ObstacleMedium, -5, 200).GetComponentsInChildren<Obstacle_Rocket>()[0];
         Assert.True(second.gameObject.activeSelf);
         GlobalMessenger.OnPowerupActivated(PowerupType.SpeedBoost);
         Assert.False(second.gameObject.activeSelf);
+        Assert.Equal(2, EngineHost.FindAll("DestroyFx(Clone)").Count);   // one effect for the destroyed rocket
         Assert.Equal(new[] { 3 }, landed);       // it never launched
         var third = Place(im, B.ObstacleMedium, -5, 300).GetComponentsInChildren<Obstacle_Rocket>(true)[0];
         Assert.False(third.gameObject.activeSelf);

@@ -71,8 +71,6 @@ namespace UnityEngine
         public float intensity = 1f;
     }
     public class Renderer : Component { public bool enabled = true; }
-    public class MeshRenderer : Renderer { }
-    public class Canvas : Behaviour { }
     public class ParticleSystem : Component
     {
         [SerializeField] float m_SimulationSpeed = 1f;
