@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Holds the graphics quality profile; changing it raises OnQualityProfileChanged.
 /// </summary>
