@@ -132,10 +132,11 @@ public class GameData : MSingleton<GameData> {
     }
 
     public void GetUserProfilePicture(string fbID, Action<string, Texture2D> callback) {
-        // An empty ID returns the default avatar. The callback is invoked without a null check
-        // here.
+        // An empty ID returns the default avatar.
         if(string.IsNullOrEmpty(fbID)) {
-            callback(null, defaultProfileAvatar);
+            if(callback != null) {
+                callback(null, defaultProfileAvatar);
+            }
             Debug.LogError("null id");
             return;
         }
@@ -151,7 +152,9 @@ public class GameData : MSingleton<GameData> {
 
         else {
             if(!FB.IsInitialized) {
-                callback(fbID, defaultProfileAvatar);
+                if(callback != null) {
+                    callback(fbID, defaultProfileAvatar);
+                }
                 return;
             }
 

@@ -29,6 +29,7 @@ public class EnviroCar : BaseInteractiveObject
 
 	public override void Deactivate()
 	{
+		CancelInvoke("PlayCarHorn");
 		this.gameObject.SetActive(false);
 	}
 

@@ -771,7 +771,7 @@ public class GsController : MSingleton<GsController>
 	}
 
 	/// <summary>
-	/// On error nothing happens; the callback is called on success only.
+	/// The callback gets true on success and false on error.
 	/// </summary>
 	public static void ClaimBonus(BonusCode code, System.Action<bool> callback = null)
 	{
@@ -779,6 +779,10 @@ public class GsController : MSingleton<GsController>
 		{
 			if (response.HasErrors)
 			{
+				if (callback != null)
+				{
+					callback(false);
+				}
 				return;
 			}
 			if (Debug.isDebugBuild)

@@ -21,12 +21,11 @@ public class ObstacleMoving : Obstacle
 
     void Awake()
     {
-    	
+    	_basePosition = this.transform.localPosition;
     }
 
     void Start()
 	{	
-		_basePosition = this.transform.localPosition;
 	}
 
 	public override void Activate ()
@@ -36,7 +35,7 @@ public class ObstacleMoving : Obstacle
 		QuickCall<MsgOnPlayerKilled>.RegisterListener(OnPlayerKilled);
 		QuickCall<MsgRevive>.RegisterListener(OnPlayerRevive);
 
-		// Return to the local position taken in Start, so each activation starts from the same
+		// Return to the local position taken in Awake, so each activation starts from the same
 		// spot.
 		this.transform.localPosition = _basePosition;
 		_isActivated = false;

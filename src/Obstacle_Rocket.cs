@@ -30,9 +30,10 @@ public class Obstacle_Rocket : Obstacle
 
     private void Awake()
     {
-        // Works out the lane from the parent's x position. IndexOf returns -1 for an x value not
-        // in the list, and that still counts as HasValue.
+        // Works out the lane from the parent's x position. An x value not in the list leaves no lane.
         worldIndex = _positionIndexer.IndexOf(transform.parent.localPosition.x);
+        if (worldIndex < 0)
+            worldIndex = null;
     }
 
     public override void Activate()

@@ -10,8 +10,7 @@ public class ScreenShoot : MonoBehaviour
     {
         if (Input.GetKeyDown(key))
         {
-            // hh is a 12-hour clock, so morning and evening shots can share a name and overwrite.
-            ScreenCapture.CaptureScreenshot(DateTime.Now.ToString("__yyyy-MM-dd-hh-mm-ss")+".png", scale);
+            ScreenCapture.CaptureScreenshot(DateTime.Now.ToString("__yyyy-MM-dd-HH-mm-ss")+".png", scale);
         }
     }
 }

@@ -66,9 +66,8 @@ public class UI_Panel_Zombies : MView<UIGamePlayPanel>
         // currentPreviewIndex follows the active slot's skin in _implementedSkins so next and
         // previous can step from it.
         var currentSkinData = _implementedSkins.SingleOrDefault(o => o.skinID == containers[currentSlot].skinID);
-        // If the skin is not in the list, the index starts at -80. The first Next then gives -79,
-        // and -79 is an invalid index into _implementedSkins.
-        currentPreviewIndex = currentSkinData == null ? -80 : _implementedSkins.IndexOf(currentSkinData);
+        // If the skin is not in the list, the index starts at 0.
+        currentPreviewIndex = currentSkinData == null ? 0 : _implementedSkins.IndexOf(currentSkinData);
         // The camera snaps to the slot straight away. Only switching between slots is animated.
         previewCamera.localEulerAngles = slotLookEulers[currentSlot];
 
@@ -124,7 +123,9 @@ public class UI_Panel_Zombies : MView<UIGamePlayPanel>
         var startRot = previewCamera.localEulerAngles;
 
         while(elapsedTime < CAMERA_MOVE_DURATION) {
-            previewCamera.localEulerAngles = Vector3.Slerp(startRot, targetRot, elapsedTime / CAMERA_MOVE_DURATION);
+            var t = elapsedTime / CAMERA_MOVE_DURATION;
+            previewCamera.localEulerAngles = new Vector3(Mathf.LerpAngle(startRot.x, targetRot.x, t),
+                Mathf.LerpAngle(startRot.y, targetRot.y, t), Mathf.LerpAngle(startRot.z, targetRot.z, t));
             elapsedTime += Time.deltaTime;
             yield return null;
         }
@@ -154,8 +155,11 @@ public class UI_Panel_Zombies : MView<UIGamePlayPanel>
     }
 
     void UpdateLabels() {
-        // Assumes the active slot's skin is implemented. A null skinData throws here.
+        // An active slot's skin that is not implemented leaves the labels as they are.
         var skinData = _implementedSkins.SingleOrDefault(o => o.skinID == containers[currentSlot].skinID);
+        if(skinData == null) {
+            return;
+        }
         skinNameLabel.text = Language.Get(skinData.nameID);
         abilityLabel.text = Language.Get(skinData.ability.ToString());
     }
@@ -256,7 +260,7 @@ public class UI_Panel_Zombies : MView<UIGamePlayPanel>
         UpdateLabels();
 
         var currentSkinData = _implementedSkins.SingleOrDefault(o => o.skinID == containers[currentSlot].skinID);
-        // Unlike Show, an unknown skin falls back to index 0 here.
+        // As in Show, an unknown skin falls back to index 0.
         currentPreviewIndex = currentSkinData == null ? 0 : _implementedSkins.IndexOf(currentSkinData);
 
         _lockKeys = true;

@@ -257,7 +257,7 @@ public class BackendTests
         GsController.UpdateMission(Mission);
         GsController.OnMissionDone(4);
         GsController.OnAchievementDone(4, () => results.Add("paid"));
-        GsController.ClaimBonus(BonusCode.VIDEO_GEM, ok => results.Add("bonus"));
+        GsController.ClaimBonus(BonusCode.VIDEO_GEM, ok => results.Add(ok));
         GsController.UpdateAchievements("[]");
         Assert.Equal(4, EngineHost.Logs.Count(o => o == "Error: {\"LogEventRequest\":\"NO_ANSWER\"}"));
         GsController.FetchFriendRewardsData(new List<string>(), ok => results.Add(ok));
@@ -268,7 +268,7 @@ public class BackendTests
         GsController.GetFriendLeaderBoardData(o => results.Add(o.Count));
         GetTournamentResponseData tournament = null;
         GsController.GetTournamentData(o => tournament = o);
-        Assert.Equal(new object[] { false, false, false, true, 0, 0 }, results);
+        Assert.Equal(new object[] { false, false, false, false, true, 0, 0 }, results);
         Assert.False(tournament.succes);
         Assert.Equal(27, MSingleton<WeeklyChallengeManager>.Instance.currentChallengeData.weekID);
         Assert.Equal(2, D.MissionMultiplayer.Value);

@@ -78,6 +78,22 @@ public class SkinTests
     }
 
     [Fact]
+    public void Panel_ActiveSlotSkinNotInTheList_ShowsAndSteps()
+    {
+        Game.Boot();
+        Skins.SelectSkin("_SKIN_16", 1);
+        Skins.implementedSkins.RemoveAll(o => o.skinID == "_DEFAULT");   // slot 0's _DEFAULT has no entry
+        var p = Game.Find<UI_Panel_Zombies>();
+        Game.Click("Skins");
+        Game.Click("Next");
+        Assert.Equal(Skins.implementedSkins[1].skinID, Shown(p));
+        Game.Click("Previous");
+        Game.Click("Previous");
+        Assert.Equal(Skins.implementedSkins.Last().skinID, Shown(p));
+        Game.NoExceptions();
+    }
+
+    [Fact]
     public void Buy_WithCoins_PaysOwnsSelects_AndCountsTheCoinsTowardTheMission()
     {
         var p = Open();
