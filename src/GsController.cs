@@ -103,7 +103,7 @@ public class GsController : MSingleton<GsController>
 			// account, so the rest of the load sees the updated name.
 			if (response.DisplayName != GameData.facebookUserName)
 			{
-				SetUsername(GameData.facebookUserName, new System.Action(GetAccountDetails));
+				SetUsername(GameData.facebookUserName, GetAccountDetails);
 				return;
 			}
 			GetAccountDetails();
@@ -132,7 +132,7 @@ public class GsController : MSingleton<GsController>
 
 	private static void OnNameChosen(string newName)
 	{
-		SetUsername(newName, new System.Action(GetAccountDetails));
+		SetUsername(newName, GetAccountDetails);
 	}
 
 	/// <summary>
@@ -182,28 +182,28 @@ public class GsController : MSingleton<GsController>
 			gameData.availableRewards = list;
 			gameData.hasClaimedVideoGemBonus = response.ScriptData.GetBoolean("VIDEO_GEM").GetValueOrDefault(false);
 			gameData.hasClaimedFbLikeBonus = response.ScriptData.GetBoolean("FB_LIKE").GetValueOrDefault(false);
-			GSData gsdata2 = response.ScriptData.GetGSData("DailyBonusData");
+			GSData dailyBonusData = response.ScriptData.GetGSData("DailyBonusData");
 			// The server flags a ready bonus with the integer 1; any other value, or a missing
 			// key, means no bonus. A missing streak defaults to day 1.
-			bool hasDailyRewardReady = gsdata2.GetInt("bonusToClaim").GetValueOrDefault(0) == 1;
-			int num = gsdata2.GetInt("daysInRow").GetValueOrDefault(1);
-			long num2 = gsdata2.GetNumber("timeToGetNextBonus").GetValueOrDefault(0L);
+			bool hasDailyRewardReady = dailyBonusData.GetInt("bonusToClaim").GetValueOrDefault(0) == 1;
+			int daysInRow = dailyBonusData.GetInt("daysInRow").GetValueOrDefault(1);
+			long timeToNextBonus = dailyBonusData.GetNumber("timeToGetNextBonus").GetValueOrDefault(0L);
 			// The wait time arrives in milliseconds; for example 3600000 becomes a one-hour
 			// TimeSpan.
-			gameData.UpdateDailyBonusData(num, hasDailyRewardReady, TimeSpan.FromMilliseconds((double)num2));
-			string @string = response.ScriptData.GetString("AchievementData");
-			if (!string.IsNullOrEmpty(@string))
+			gameData.UpdateDailyBonusData(daysInRow, hasDailyRewardReady, TimeSpan.FromMilliseconds(timeToNextBonus));
+			string achievementData = response.ScriptData.GetString("AchievementData");
+			if (!string.IsNullOrEmpty(achievementData))
 			{
-				MSingleton<AchievementManager>.Instance.SetAchievementData(@string);
+				MSingleton<AchievementManager>.Instance.SetAchievementData(achievementData);
 			}
 			// Friend data exists only for Facebook sessions. Both requests run in the background
 			// and do not hold up OnInitDone.
 			if (gameData.isSocial)
 			{
 				GsController.GetFriendLeaderBoardData(null);
-				GsController.FetchGameFriendsFriends(new System.Action(GsController.OnFriendListDownloadedFirstTime));
+				GsController.FetchGameFriendsFriends(GsController.OnFriendListDownloadedFirstTime);
 			}
-			MSingleton<DailyChallengeManager>.Instance.SetDailyMissionWord(gsdata2.GetString("dailyBonusWord"));
+			MSingleton<DailyChallengeManager>.Instance.SetDailyMissionWord(dailyBonusData.GetString("dailyBonusWord"));
 			gameData.UpdateMissionMultiplayers(response.ScriptData.GetInt("missionMultiplayer").GetValueOrDefault(0));
 			// Currency1 is stored as tokens and Currency2 as coins. The long values are narrowed
 			// to int.
@@ -214,10 +214,8 @@ public class GsController : MSingleton<GsController>
 			// currency key from the server is ignored.
 			if (response.Currencies != null)
 			{
-				string[] additional_CURRENCIES = ConstData.ADDITIONAL_CURRENCIES;
-				for (int i = 0; i < additional_CURRENCIES.Length; i++)
+				foreach (string keyName in ConstData.ADDITIONAL_CURRENCIES)
 				{
-					string keyName = additional_CURRENCIES[i];
 					if (response.Currencies.ContainsKey(keyName))
 					{
 						gameData.currencies.SetAdditionalCurrency(keyName, (int)response.Currencies.GetNumber(keyName).GetValueOrDefault(0L));
@@ -225,40 +223,34 @@ public class GsController : MSingleton<GsController>
 				}
 			}
 			// Each virtual good the player owns becomes an inventory count.
-			using (IEnumerator<KeyValuePair<string, object>> enumerator = response.VirtualGoods.BaseData.GetEnumerator())
+			foreach (KeyValuePair<string, object> virtualGood in response.VirtualGoods.BaseData)
 			{
-				while (enumerator.MoveNext())
-				{
-					KeyValuePair<string, object> keyValuePair = enumerator.Current;
-					string key = keyValuePair.Key;
-					keyValuePair = enumerator.Current;
-					gameData.playerInventory.SetItem(key, Convert.ToInt32(keyValuePair.Value));
-				}
+				gameData.playerInventory.SetItem(virtualGood.Key, Convert.ToInt32(virtualGood.Value));
 			}
 			GameData.gsUserID = response.UserId;
-			GSData gsdata3 = response.ScriptData.GetGSData("TopScoreData");
+			GSData topScoreData = response.ScriptData.GetGSData("TopScoreData");
 			int topScore = 0;
 			// Players with no global leaderboard entry start with a total score of 0.
-			if (gsdata3.ContainsKey("_GLOBAL_LEADERBOARD"))
+			if (topScoreData.ContainsKey("_GLOBAL_LEADERBOARD"))
 			{
-				topScore = (int)gsdata3.GetGSData("_GLOBAL_LEADERBOARD").GetNumber("_SCORE").GetValueOrDefault(0L);
+				topScore = (int)topScoreData.GetGSData("_GLOBAL_LEADERBOARD").GetNumber("_SCORE").GetValueOrDefault(0L);
 			}
-			GSData gsdata4 = response.ScriptData.GetGSData("missionStatus");
-			MissionStatus missionStatus = JsonUtility.FromJson<MissionStatus>(gsdata4.JSON);
+			GSData missionStatusData = response.ScriptData.GetGSData("missionStatus");
+			MissionStatus missionStatus = JsonUtility.FromJson<MissionStatus>(missionStatusData.JSON);
 			MSingleton<MissionManager>.Instance.SetCurrentMissionStatus(missionStatus);
 			gameData.SetTotalScore(topScore);
 			// The next step of the login chain. It is the one that finally calls OnInitDone.
 			GsController.GetListOfAvailableVirtualGoods();
-			GSData gsdata5 = response.ScriptData.GetGSData("weeklyChallenge");
+			GSData weeklyChallengeData = response.ScriptData.GetGSData("weeklyChallenge");
 			// A null challenge is still passed on, so the manager can clear any previous
 			// challenge.
-			if (gsdata5 == null)
+			if (weeklyChallengeData == null)
 			{
 				MSingleton<WeeklyChallengeManager>.Instance.SetCurrentChallengeData(null);
 			}
 			else
 			{
-				WeeklyChallengeData challengeData = JsonUtility.FromJson<WeeklyChallengeData>(gsdata5.JSON);
+				WeeklyChallengeData challengeData = JsonUtility.FromJson<WeeklyChallengeData>(weeklyChallengeData.JSON);
 				MSingleton<WeeklyChallengeManager>.Instance.SetCurrentChallengeData(challengeData);
 			}
 			GsController.GetTournamentData(null);
@@ -292,10 +284,8 @@ public class GsController : MSingleton<GsController>
 				// good's extra price; any further ones are ignored.
 				if (virtualGood.CurrencyCosts != null)
 				{
-					string[] additional_CURRENCIES = ConstData.ADDITIONAL_CURRENCIES;
-					for (int i = 0; i < additional_CURRENCIES.Length; i++)
+					foreach (string keyName in ConstData.ADDITIONAL_CURRENCIES)
 					{
-						string keyName = additional_CURRENCIES[i];
 						if (virtualGood.CurrencyCosts.ContainsKey(keyName))
 						{
 							item.extraCurrencyShortCode = keyName;
@@ -354,16 +344,16 @@ public class GsController : MSingleton<GsController>
 				foreach (ListGameFriendsResponse._Player player in response.Friends)
 				{
 					// Friends without a Facebook id keep an empty fbID.
-					string text = string.Empty;
+					string fbID = string.Empty;
 					if (player.ExternalIds.ContainsKey("FB"))
 					{
-						text = player.ExternalIds.GetString("FB");
+						fbID = player.ExternalIds.GetString("FB");
 					}
 					Friend item = new Friend
 					{
 						name = player.DisplayName,
 						gsId = player.Id,
-						fbID = text
+						fbID = fbID
 					};
 					list.Add(item);
 				}
@@ -395,7 +385,7 @@ public class GsController : MSingleton<GsController>
 				{
 					callback(false);
 				}
-				Debug.LogError(((GSTypedResponse)response).JSONString);
+				Debug.LogError(response.JSONString);
 				return;
 			}
 			List<GSData> gsdataList = response.ScriptData.GetGSDataList("listOfFriendsToReturn");
@@ -436,7 +426,7 @@ public class GsController : MSingleton<GsController>
 	/// </summary>
 	public static void ConsumeVirtualGoods(string shortCode, int amount)
 	{
-		new ConsumeVirtualGoodRequest().SetQuantity((long)amount).SetShortCode(shortCode).SetDurable(true).Send(delegate(ConsumeVirtualGoodResponse response)
+		new ConsumeVirtualGoodRequest().SetQuantity(amount).SetShortCode(shortCode).SetDurable(true).Send(delegate(ConsumeVirtualGoodResponse response)
 		{
 			if (response.HasErrors)
 			{
@@ -447,7 +437,7 @@ public class GsController : MSingleton<GsController>
 
 	public static void PurchaseVirtualGoods(string shortCode, int amount, int currencyType, System.Action callback)
 	{
-		new BuyVirtualGoodsRequest().SetCurrencyType((long)currencyType).SetQuantity((long)amount).SetShortCode(shortCode).Send(delegate(BuyVirtualGoodResponse response)
+		new BuyVirtualGoodsRequest().SetCurrencyType(currencyType).SetQuantity(amount).SetShortCode(shortCode).Send(delegate(BuyVirtualGoodResponse response)
 		{
 			if (response.HasErrors)
 			{
@@ -461,10 +451,10 @@ public class GsController : MSingleton<GsController>
 			// SpendCoins mission.
 			if (currencyType == 2)
 			{
-				int num = (int)response.CurrencyConsumed.GetValueOrDefault(0L);
-				if (num > 0)
+				int coinsConsumed = (int)response.CurrencyConsumed.GetValueOrDefault(0L);
+				if (coinsConsumed > 0)
 				{
-					MSingleton<MissionManager>.Instance.UpdateMission(MissionType.SpendCoins, num);
+					MSingleton<MissionManager>.Instance.UpdateMission(MissionType.SpendCoins, coinsConsumed);
 				}
 			}
 			int coins = response.ScriptData.GetInt("currentCoins").GetValueOrDefault(0);
@@ -484,7 +474,7 @@ public class GsController : MSingleton<GsController>
 	/// </summary>
 	public static void UnlockUniqueCharacter(string shortCode, int amount, string currencyShortCode, System.Action callback)
 	{
-		new BuyVirtualGoodsRequest().SetCurrencyShortCode(currencyShortCode).SetQuantity((long)amount).SetShortCode(shortCode).Send(delegate(BuyVirtualGoodResponse response)
+		new BuyVirtualGoodsRequest().SetCurrencyShortCode(currencyShortCode).SetQuantity(amount).SetShortCode(shortCode).Send(delegate(BuyVirtualGoodResponse response)
 		{
 			if (response.HasErrors)
 			{
@@ -560,10 +550,10 @@ public class GsController : MSingleton<GsController>
 			{
 				return;
 			}
-			string @string = response.ScriptData.GetString("Achievement");
-			if (!string.IsNullOrEmpty(@string))
+			string achievementData = response.ScriptData.GetString("Achievement");
+			if (!string.IsNullOrEmpty(achievementData))
 			{
-				MSingleton<AchievementManager>.Instance.SetAchievementData(@string);
+				MSingleton<AchievementManager>.Instance.SetAchievementData(achievementData);
 			}
 		});
 	}
@@ -636,7 +626,7 @@ public class GsController : MSingleton<GsController>
 	/// </summary>
 	public static void GetLeaderboard(string shortCode, int includeFirst, int aroundMe, System.Action<List<LeaderboardEntry>> callback)
 	{
-		new AroundMeLeaderboardRequest().SetLeaderboardShortCode(shortCode).SetIncludeFirst((long)includeFirst).SetEntryCount((long)aroundMe).Send(delegate(AroundMeLeaderboardResponse response)
+		new AroundMeLeaderboardRequest().SetLeaderboardShortCode(shortCode).SetIncludeFirst(includeFirst).SetEntryCount(aroundMe).Send(delegate(AroundMeLeaderboardResponse response)
 		{
 			if (response.HasErrors)
 			{
@@ -653,23 +643,21 @@ public class GsController : MSingleton<GsController>
 			}
 			if (list.SingleOrDefault((LeaderboardEntry o) => o.userId == GameData.gsUserID) == null)
 			{
-				AroundMeLeaderboardResponse._LeaderboardData leaderboardData2 = response.Data.SingleOrDefault((AroundMeLeaderboardResponse._LeaderboardData o) => o.UserId == GameData.gsUserID);
-				if (leaderboardData2 != null)
+				AroundMeLeaderboardResponse._LeaderboardData playerData = response.Data.SingleOrDefault((AroundMeLeaderboardResponse._LeaderboardData o) => o.UserId == GameData.gsUserID);
+				if (playerData != null)
 				{
-					long? rank = leaderboardData2.Rank;
-					long num = (long)(includeFirst + aroundMe);
-					if (rank != null && rank.GetValueOrDefault() > num)
+					if (playerData.Rank > includeFirst + aroundMe)
 					{
-						foreach (AroundMeLeaderboardResponse._LeaderboardData leaderboardData3 in response.Data)
+						foreach (AroundMeLeaderboardResponse._LeaderboardData leaderboardData in response.Data)
 						{
-							LeaderboardEntry item2 = JsonUtility.FromJson<LeaderboardEntry>(leaderboardData3.JSONString);
-							list.Add(item2);
+							LeaderboardEntry item = JsonUtility.FromJson<LeaderboardEntry>(leaderboardData.JSONString);
+							list.Add(item);
 						}
 					}
 					else
 					{
-						LeaderboardEntry item3 = JsonUtility.FromJson<LeaderboardEntry>(leaderboardData2.JSONString);
-						list.Add(item3);
+						LeaderboardEntry item = JsonUtility.FromJson<LeaderboardEntry>(playerData.JSONString);
+						list.Add(item);
 					}
 				}
 			}
@@ -681,8 +669,8 @@ public class GsController : MSingleton<GsController>
 	public static void OnSessionDone(int sesionCoins, long sesionScore, int sesionDistance, int sesionTime, int scoreMultiplier, System.Action callback = null)
 	{
 		// The server expects the strings "TRUE" and "FALSE" here, not a boolean.
-		string value = MSingleton<GameData>.Instance.isSocial ? "TRUE" : "FALSE";
-		new LogEventRequest().SetEventKey("_SESION_RESULT").SetEventAttribute("_Coins", sesionCoins).SetEventAttribute("_Score", sesionScore).SetEventAttribute("_Distance", sesionDistance).SetEventAttribute("_SesionTime", sesionTime).SetEventAttribute("_IsSocial", value).SetEventAttribute("_ScoreMultiplier", scoreMultiplier).SetDurable(true).Send(delegate(LogEventResponse response)
+		string isSocial = MSingleton<GameData>.Instance.isSocial ? "TRUE" : "FALSE";
+		new LogEventRequest().SetEventKey("_SESION_RESULT").SetEventAttribute("_Coins", sesionCoins).SetEventAttribute("_Score", sesionScore).SetEventAttribute("_Distance", sesionDistance).SetEventAttribute("_SesionTime", sesionTime).SetEventAttribute("_IsSocial", isSocial).SetEventAttribute("_ScoreMultiplier", scoreMultiplier).SetDurable(true).Send(delegate(LogEventResponse response)
 		{
 			if (response.HasErrors)
 			{
@@ -727,25 +715,25 @@ public class GsController : MSingleton<GsController>
 	/// </summary>
 	private static void OnPurchasedIap(BuyVirtualGoodResponse response, System.Action<bool, string> callback)
 	{
-		bool arg = false;
-		string arg2 = string.Empty;
+		bool success = false;
+		string errors = string.Empty;
 		if (!response.HasErrors)
 		{
-			arg = true;
+			success = true;
 			foreach (BuyVirtualGoodResponse._Boughtitem boughtitem in response.BoughtItems)
 			{
 				MSingleton<GameData>.Instance.playerInventory.AddPurchasedItem(new PlayerItem(boughtitem.ShortCode, (int)boughtitem.Quantity.GetValueOrDefault(0L)));
 			}
-			int coins = (int)response.Currency1Added.GetValueOrDefault(0L);
-			int gems = (int)response.Currency2Added.GetValueOrDefault(0L);
-			MSingleton<GameData>.Instance.currencies.AddBaseCurrencies(coins, gems);
+			int tokens = (int)response.Currency1Added.GetValueOrDefault(0L);
+			int coins = (int)response.Currency2Added.GetValueOrDefault(0L);
+			MSingleton<GameData>.Instance.currencies.AddBaseCurrencies(tokens, coins);
 		}
 		else
 		{
 			Debug.LogError("Purchase error: " + response.Errors.JSON);
-			arg2 = response.Errors.JSON;
+			errors = response.Errors.JSON;
 		}
-		callback(arg, arg2);
+		callback(success, errors);
 	}
 
 	public static void OnAchievementDone(int reward, System.Action onSuccess)
@@ -815,20 +803,20 @@ public class GsController : MSingleton<GsController>
 			int coins = response.ScriptData.GetInt("COINS").GetValueOrDefault(0);
 			MSingleton<GameData>.Instance.currencies.SetBaseCurrencies(tokens, coins);
 			List<PlayerItem> list = new List<PlayerItem>();
-			int num = response.ScriptData.GetInt("ADDED_ENERGY").GetValueOrDefault(0);
-			if (num > 0)
+			int amount = response.ScriptData.GetInt("ADDED_ENERGY").GetValueOrDefault(0);
+			if (amount > 0)
 			{
-				list.Add(new PlayerItem("_ENERGY_DRINK", num));
+				list.Add(new PlayerItem("_ENERGY_DRINK", amount));
 			}
-			num = response.ScriptData.GetInt("ADDED_START_BOOST").GetValueOrDefault(0);
-			if (num > 0)
+			amount = response.ScriptData.GetInt("ADDED_START_BOOST").GetValueOrDefault(0);
+			if (amount > 0)
 			{
-				list.Add(new PlayerItem("_START_BOOST", num));
+				list.Add(new PlayerItem("_START_BOOST", amount));
 			}
-			num = response.ScriptData.GetInt("ADDED_SCORE_BOOST").GetValueOrDefault(0);
-			if (num > 0)
+			amount = response.ScriptData.GetInt("ADDED_SCORE_BOOST").GetValueOrDefault(0);
+			if (amount > 0)
 			{
-				list.Add(new PlayerItem("_SCORE_BOOST", num));
+				list.Add(new PlayerItem("_SCORE_BOOST", amount));
 			}
 			if (list.Count > 0)
 			{
@@ -847,9 +835,9 @@ public class GsController : MSingleton<GsController>
 				return;
 			}
 			bool hasDailyRewardReady = response.ScriptData.GetInt("bonusToClaim").GetValueOrDefault(0) == 1;
-			int daysInRun = response.ScriptData.GetInt("daysInRow").GetValueOrDefault(1);
-			long num = response.ScriptData.GetNumber("timeToGetNextBonus").GetValueOrDefault(0L);
-			MSingleton<GameData>.Instance.UpdateDailyBonusData(daysInRun, hasDailyRewardReady, TimeSpan.FromMilliseconds((double)num));
+			int daysInRow = response.ScriptData.GetInt("daysInRow").GetValueOrDefault(1);
+			long timeToNextBonus = response.ScriptData.GetNumber("timeToGetNextBonus").GetValueOrDefault(0L);
+			MSingleton<GameData>.Instance.UpdateDailyBonusData(daysInRow, hasDailyRewardReady, TimeSpan.FromMilliseconds(timeToNextBonus));
 			MSingleton<DailyChallengeManager>.Instance.SetDailyMissionWord(response.ScriptData.GetString("dailyBonusWord"));
 			if (callback != null)
 			{
@@ -871,21 +859,21 @@ public class GsController : MSingleton<GsController>
 			else
 			{
 				getTournamentResponseData.succes = true;
-				GSData gsdata = response.ScriptData.GetGSData("currentTournament");
-				if (gsdata != null)
+				GSData currentTournament = response.ScriptData.GetGSData("currentTournament");
+				if (currentTournament != null)
 				{
-					getTournamentResponseData.current = JsonUtility.FromJson<TournamentData>(gsdata.JSON);
+					getTournamentResponseData.current = JsonUtility.FromJson<TournamentData>(currentTournament.JSON);
 				}
 				else
 				{
 					getTournamentResponseData.current = null;
 				}
-				GSData gsdata2 = response.ScriptData.GetGSData("lastTournament");
+				GSData lastTournament = response.ScriptData.GetGSData("lastTournament");
 				// A previous tournament counts only if it has a first place; otherwise previous is
 				// null.
-				if (gsdata2 != null && gsdata2.GetGSData("firstPlace") != null)
+				if (lastTournament != null && lastTournament.GetGSData("firstPlace") != null)
 				{
-					getTournamentResponseData.previous = JsonUtility.FromJson<TournamentData>(gsdata2.JSON);
+					getTournamentResponseData.previous = JsonUtility.FromJson<TournamentData>(lastTournament.JSON);
 				}
 				else
 				{
@@ -924,8 +912,8 @@ public class GsController : MSingleton<GsController>
 				Debug.LogError(response.Errors.JSON);
 				return;
 			}
-			GSData gsdata = response.ScriptData.GetGSData("missionStatus");
-			MissionStatus missionStatus = JsonUtility.FromJson<MissionStatus>(gsdata.JSON);
+			GSData missionStatusData = response.ScriptData.GetGSData("missionStatus");
+			MissionStatus missionStatus = JsonUtility.FromJson<MissionStatus>(missionStatusData.JSON);
 			MSingleton<GameData>.Instance.UpdateMissionMultiplayers(response.ScriptData.GetInt("missionMultiplayer").GetValueOrDefault(0));
 			MSingleton<MissionManager>.Instance.SetCurrentMissionStatus(missionStatus);
 		});
@@ -962,8 +950,8 @@ public class GsController : MSingleton<GsController>
 				callback(false);
 				return;
 			}
-			GSData gsdata = response.ScriptData.GetGSData("weeklyChallenge");
-			WeeklyChallengeData challengeData = JsonUtility.FromJson<WeeklyChallengeData>(gsdata.JSON);
+			GSData weeklyChallengeData = response.ScriptData.GetGSData("weeklyChallenge");
+			WeeklyChallengeData challengeData = JsonUtility.FromJson<WeeklyChallengeData>(weeklyChallengeData.JSON);
 			MSingleton<WeeklyChallengeManager>.Instance.SetCurrentChallengeData(challengeData);
 			callback(true);
 		});
@@ -989,12 +977,12 @@ public class GsController : MSingleton<GsController>
 	/// </summary>
 	private void NewHighScoreMessageHandler(NewHighScoreMessage _message)
 	{
-		int num = (int)_message.RankDetails.GlobalFrom.GetValueOrDefault(-1L);
-		int num2 = (int)_message.RankDetails.GlobalTo.GetValueOrDefault(-1L);
-		if (num != -1 && num2 != -1 && num2 < num)
+		int rankFrom = (int)_message.RankDetails.GlobalFrom.GetValueOrDefault(-1L);
+		int rankTo = (int)_message.RankDetails.GlobalTo.GetValueOrDefault(-1L);
+		if (rankFrom != -1 && rankTo != -1 && rankTo < rankFrom)
 		{
-			int addedPoints = num - num2;
-			MSingleton<PopupManager>.Instance.CreatePopup<MessagePopup_NewHighscoreData>(PopupType.Msg_NewHighscore, new MessagePopup_NewHighscoreData(num2, addedPoints));
+			int addedPoints = rankFrom - rankTo;
+			MSingleton<PopupManager>.Instance.CreatePopup<MessagePopup_NewHighscoreData>(PopupType.Msg_NewHighscore, new MessagePopup_NewHighscoreData(rankTo, addedPoints));
 		}
 	}
 
