@@ -38,7 +38,7 @@ public class LoginController : MSingleton<LoginController> {
     /// Polls once a second for up to 10 tries, then shows error E16 and stops without logging in.
     /// </summary>
     private IEnumerator InitializeBackendCorutine() {
-        var connectionTimeOut = 10;
+        var connectionTimeOut = ConstData.GS_INIT_TIMEOUT;
 
         while(!GsController.IsAvailable) {
             yield return new WaitForSeconds(1.0f);
