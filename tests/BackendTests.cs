@@ -1,4 +1,4 @@
-// Backend calls (job 8): each public GsController call after Game.Boot() (logged in, main menu) against the
+// Backend calls: each public GsController call after Game.Boot() (logged in, main menu) against the
 // server stand-in, applying its answer; error answers end in their popup, tooltip, log or failed callback.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Game data (job 9): GameData and CurrencyManager rules on the account the login loaded (Game.Boot()).
+// Game data: GameData and CurrencyManager rules on the account the login loaded (Game.Boot()).
 using System.Collections.Generic;
 using System.Linq;
 using Facebook.Unity;

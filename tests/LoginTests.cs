@@ -1,4 +1,4 @@
-// Job 1 (issue 2): boot and login through LoginController and GsController on the server stand-in.
+// Boot and login through LoginController and GsController on the server stand-in.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 2 and 3 (issue 3): main menu and run flow through GamePlayManager, UI_GamePlayManager and the popups,
+// Main menu and run flow through GamePlayManager, UI_GamePlayManager and the popups,
 // and the rules they rest on.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 6: the skins panel (browse, switch, select, buy) and the skin rules (statuses, fallback, abilities, unique unlock).
+// The skins panel (browse, switch, select, buy) and the skin rules (statuses, fallback, abilities, unique unlock).
 using System.Linq;
 using GameSparks.Core;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 11 and 12 (issue 7): UI pieces and engine-side helpers, on the example's scenes or on small objects built here.
+// UI pieces and engine-side helpers, on the example's scenes or on small objects built here.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Issue 4: the endless world, the pattern stream and the track objects, over runs of the example's game scene.
+// The endless world, the pattern stream and the track objects, over runs of the example's game scene.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
